@@ -6,7 +6,6 @@ using System.IO;
 
 using System.Xml.Serialization;
 using ICSharpCode.SharpZipLib.Zip;
-using SQProcessor;
 
 namespace Base
 {

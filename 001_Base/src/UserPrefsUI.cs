@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 
-using PluginBlocks;
-using GeneratedCode;
 
 namespace Base 
 {

@@ -5,9 +5,6 @@ using System.Diagnostics;
 
 using System.Data.Services.Client;
 
-using NationalInstruments;
-using NationalInstruments.UI;
-using NationalInstruments.UI.WindowsForms;
 
 
 namespace TPMSupport

@@ -7,9 +7,6 @@ using System.Threading;
 
 using System.Data.Services.Client;
 
-using NationalInstruments;
-using NationalInstruments.UI;
-using NationalInstruments.UI.WindowsForms;
 
 
 namespace TPMSupport

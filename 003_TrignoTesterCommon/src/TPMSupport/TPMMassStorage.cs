@@ -21,7 +21,7 @@ namespace TPMSupport
 
         // Not currently used except to pass to the unlock function
 
-        public nint Handle;
+        public System.IntPtr Handle;
 
         // Lock the device if it is not already locked
 

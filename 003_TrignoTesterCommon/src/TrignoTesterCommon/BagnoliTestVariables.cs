@@ -3,9 +3,6 @@ using System;
 using System.Data;
 using System.Linq;
 using Nini.Config;
-using NationalInstruments.Analysis.Conversion;
-using NationalInstruments.Analysis.Dsp.Filters;
-using NationalInstruments.Analysis.Math;
 using System.Data.SqlClient;
 
 namespace TrignoTesterCommon
