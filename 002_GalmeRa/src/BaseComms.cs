@@ -407,7 +407,7 @@ namespace GalmeRa
                     return false;
                 }
 
-                Sysout.Get().DisplayUserMessage(EMessageSeverity.Error, "Invalid reply, retrying...");
+                Sysout.Get().DisplayUserMessage(EMessageSeverity.eError, "Invalid reply, retrying...");
                 if (needToClose) Close();
 
                 // wait and retry
@@ -420,7 +420,7 @@ namespace GalmeRa
                 Thread.Sleep(3000);
 
             if (retries > 0)
-                Sysout.Get().DisplayUserMessage(EMessageSeverity.Error, "...success!");
+                Sysout.Get().DisplayUserMessage(EMessageSeverity.eError, "...success!");
 
             if (needToClose) Close();
             return true;

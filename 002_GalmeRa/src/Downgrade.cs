@@ -247,11 +247,11 @@ namespace GalmeRa
                         }
                         if (downgradeAvailable == true)
                         {
-                            downgradeStatus.Text = "";
+                            downgradeStatus.StatusText = "";
                         }
                         else
                         {
-                            downgradeStatus.Text = "No downgrade available";
+                            downgradeStatus.StatusText = "No downgrade available";
                         }
                     }));
                     SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Close(SLUSBXpressDLL.hUSBDevice);

@@ -1,0 +1,99 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	/// <summary>
+	/// Runs a form on its own UI thread as a user would see it; every message box that opens is
+	/// answered with Answer and its text kept in Messages.
+	/// </summary>
+	public sealed class FormSession : IDisposable
+	{
+		public readonly Form Form;
+		public readonly List<string> Messages = new List<string>();
+		public DialogResult Answer = DialogResult.OK;
+		private readonly Thread mThread;
+
+		public FormSession(Func<Form> create)
+		{
+			Form form = null;
+			var shown = new ManualResetEvent(false);
+			mThread = new Thread(() =>
+			{
+				form = create();
+				var timer = new System.Windows.Forms.Timer { Interval = 100 };
+				timer.Tick += delegate { AnswerMessageBoxes(); };
+				form.Shown += delegate { timer.Start(); shown.Set(); };
+				Application.Run(form);
+			});
+			mThread.SetApartmentState(ApartmentState.STA);
+			mThread.IsBackground = true;
+			mThread.Start();
+			shown.WaitOne(20000);
+			Form = form;
+		}
+
+		private void AnswerMessageBoxes()
+		{
+			foreach (Form open in new ArrayList(Application.OpenForms))
+			{
+				if (!open.GetType().Name.Contains("MessageBox") || open.DialogResult != DialogResult.None)
+					continue;
+				FieldInfo text = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+				lock (Messages)
+					Messages.Add(text == null ? open.Text : (string)text.GetValue(open));
+				open.DialogResult = Answer;
+			}
+		}
+
+		public T Field<T>(string name)
+		{
+			return (T)Form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(Form);
+		}
+
+		public T OnUi<T>(Func<T> read)
+		{
+			return (T)Form.Invoke(read);
+		}
+
+		/// <summary>Clicks a link of the form: its LinkClicked handler runs on the UI thread.</summary>
+		public void Click(string handler)
+		{
+			MethodInfo m = Form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance);
+			Form.BeginInvoke((MethodInvoker)delegate { m.Invoke(Form, new object[] { null, null }); });
+		}
+
+		public bool WaitFor(Func<bool> done, int seconds)
+		{
+			for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(100))
+				if (done())
+					return true;
+			return false;
+		}
+
+		public void Dispose()
+		{
+			Form.BeginInvoke((MethodInvoker)delegate { Form.Close(); });
+			mThread.Join(10000);
+		}
+	}
+
+	/// <summary>A fresh state folder for the simulated base station.</summary>
+	public static class SimulatedBaseState
+	{
+		public static string Fresh()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "simbase-test-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			Environment.SetEnvironmentVariable("SIMBASE_DIR", dir);
+			return dir;
+		}
+	}
+}
