@@ -202,10 +202,10 @@ namespace GalmeRa
         /// </summary>
         BaseComms comms = new BaseComms(0);
         byte[] segment = new byte[32];
-        int revision;
-        string serialNumber = "";
-        int sensorCount;
-        int segmentNumber;
+        internal int revision;
+        internal string serialNumber = "";
+        internal int sensorCount;
+        internal int segmentNumber;
         #endregion
 
     }
