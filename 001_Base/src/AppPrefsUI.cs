@@ -1,0 +1,12 @@
+namespace Base
+{
+	/// <summary>
+	/// The application's preferences panel.
+	/// </summary>
+	public class AppPrefsUI : UserPrefsUI
+	{
+		public AppPrefsUI()
+		{
+		}
+	}
+}
