@@ -108,6 +108,10 @@ namespace Base
             set { mPicture = value; }
         }
 
+        public DBUserItem()
+        {
+        }
+
         public DBUserItem(string inName, string inFirst, string inLast, string inDescription, bool inIsSexMale, DateTime inDOB, int inWeightLbs, int inHeightInches, bool inIsOperator, string inAddressLine1, string inAddressLine2, Image inPicture)
         {
             this.Name = inName;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Base;
 using CommandManagement;
@@ -37,6 +38,10 @@ namespace BaseExample
 			Command cmd = new Command("example.hello", (c, command) => CommandStack.Get().PushAndDo(new HelloCmd()), (c, command) => command.Enabled = true);
 			CommandManager.Get().Commands.Add(cmd);
 			cmd.CommandUIControls.Add(hello);
+
+			// The record database: store a user, then list the users on the message bar.
+			CommandStack.Get().PushAndDo(new UserCmdAddUser(new DBUserItem { Name = "user " + DateTime.Now.ToString("HHmmss") }));
+			Sysout.Get().DisplayUserMessage(EMessageSeverity.eInformational, "Users: " + string.Join(", ", DB.Get().UserCollection.Select(u => u.Name)));
 
 			Application.Run(form);
 		}
