@@ -72,7 +72,7 @@ namespace Tests
 		public void CommandRunsFromEachControlAndIdleUpdatesThemAll()
 		{
 			int executed = 0, updates = 0;
-			bool enable = false;
+			bool enable = true;
 			var item = new ToolStripMenuItem("Run");
 			var button = new Button();
 			var small = new SmallButton();
@@ -91,6 +91,8 @@ namespace Tests
 				Assert.Same(cmd, CommandManager.Get().Commands["test.run"]);
 				s.OnUi(() => { item.PerformClick(); button.PerformClick(); small.PerformClick(); return 0; });
 				Assert.Equal(3, executed);
+				enable = false;
+				s.OnUi(() => { s.Form.Invalidate(); return 0; });
 				Assert.True(s.WaitFor(() => updates > 0 && s.OnUi(() => !item.Enabled && !button.Enabled && !small.Enabled), 5));
 				enable = true;
 				s.OnUi(() => { s.Form.Invalidate(); return 0; });

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
@@ -8,17 +9,19 @@ using Mono.Data.Sqlite;
 namespace Tests
 {
 	/// <summary>
-	/// Runs the stand-in results server on the port that the tests' config names, over a fresh
-	/// SQLite file, and reads its rows back.
+	/// Runs the stand-in results server on the port and over the (emptied) SQLite file that the
+	/// tests' config names, and reads its rows back.
 	/// </summary>
 	public sealed class ResultsServerFixture : IDisposable
 	{
 		public const int Port = 18732;
-		public readonly string Database = Path.Combine(Path.GetTempPath(), "results-" + Guid.NewGuid().ToString("N") + ".db");
+		/// <summary>The file that the tests' config names as the results database.</summary>
+		public readonly string Database = ConfigurationManager.ConnectionStrings["TrignoTestResults"].ConnectionString.Substring("Data Source=".Length);
 		private Process mServer;
 
 		public ResultsServerFixture()
 		{
+			File.Delete(Database);
 			Start();
 		}
 

@@ -1,10 +1,14 @@
-// STAND-IN for the maker's test-results web service (SOAP 1.1, SmartSensorWebService), which can't
-// be had here. ResultsServer PORT DATABASE listens on 127.0.0.1:PORT and keeps every record in the
-// SQLite file DATABASE, so a run can read them back:
-//   InsertOnlyUniqueAndReturnIDSmartSensors(s, t)  settings text t under its hash s in SmartSensorIniFiles
-//   InsertOnlyUniqueAndReturnID(s, t)              the same in TesterIniFiles
-//   Save<NAME>(fields...)                          one row of table NAME holding every field sent
-// Each answers the id of the (new or existing) row.
+// STAND-IN for the maker's test-results servers, which can't be had here: its results web service
+// (SOAP 1.1, SmartSensorWebService), its TPM RF results service (OData, tpmrftester.svc) and its
+// results pages. ResultsServer PORT DATABASE listens on 127.0.0.1:PORT and keeps every record in the
+// SQLite file DATABASE, which the tester library's TableAdapters write too:
+//   SOAP InsertOnlyUniqueAndReturnIDSmartSensors(s, t)  settings text t under its hash s in SmartSensorIniFiles
+//   SOAP InsertOnlyUniqueAndReturnID(s, t)              the same in TesterIniFiles
+//   SOAP Save<NAME>(fields...)                          one row of table NAME holding every field sent
+//   POST .../tpmrftester.svc/<SET> (an Atom entry)      one row of table SET; answers 201 with the entry and its new ID
+//   GET  .../Details.aspx?sensor=, BagnoliDetails.aspx?id=, TpmRfTestResults.aspx?id=
+//                                                       the stored rows of that result as an HTML table
+// Each SOAP call answers the id of the (new or existing) row.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -49,9 +53,24 @@ namespace ResultsServer
 			}
 		}
 
+		const string kData = "http://schemas.microsoft.com/ado/2007/08/dataservices";
+		const string kMetadata = "http://schemas.microsoft.com/ado/2007/08/dataservices/metadata";
+
 		static void Handle(HttpListenerContext context)
 		{
+			string path = context.Request.Url.AbsolutePath;
+			if (context.Request.HttpMethod == "GET" && path.EndsWith(".aspx", StringComparison.OrdinalIgnoreCase))
+			{
+				Answer(context, 200, "text/html; charset=utf-8", Page(Path.GetFileNameWithoutExtension(path).ToLowerInvariant(), context.Request.QueryString));
+				return;
+			}
 			string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+			int service = path.IndexOf(".svc/", StringComparison.OrdinalIgnoreCase);
+			if (context.Request.HttpMethod == "POST" && service >= 0)
+			{
+				InsertEntry(context, path.Substring(0, service + 4), path.Substring(service + 5), body);
+				return;
+			}
 			XmlDocument doc = new XmlDocument();
 			doc.LoadXml(body);
 			XmlElement call = null;
@@ -136,6 +155,86 @@ namespace ResultsServer
 			}
 			Scalar("INSERT INTO " + table + " (" + string.Join(", ", names) + ") VALUES (@" + string.Join(", @", names) + ")", values.ToArray());
 			return Convert.ToInt64(Scalar("SELECT last_insert_rowid()"));
+		}
+
+		/// <summary>An OData (Atom) entry posted to an entity set: stored as a row, answered with its new ID.</summary>
+		static void InsertEntry(HttpListenerContext context, string servicePath, string entitySet, string body)
+		{
+			if (!sName.IsMatch(entitySet))
+				throw new InvalidOperationException("Unknown entity set " + entitySet);
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml(body);
+			XmlNamespaceManager ns = new XmlNamespaceManager(doc.NameTable);
+			ns.AddNamespace("m", kMetadata);
+			ns.AddNamespace("a", "http://www.w3.org/2005/Atom");
+			XmlElement properties = (XmlElement)doc.SelectSingleNode("//m:properties", ns);
+			var fields = new List<KeyValuePair<string, string>>();
+			foreach (XmlNode p in properties.ChildNodes)
+				if (p is XmlElement && p.LocalName != "ID" && ((XmlElement)p).GetAttribute("null", kMetadata) != "true")
+					fields.Add(new KeyValuePair<string, string>(p.LocalName, p.InnerText));
+			long id = InsertRow(entitySet, fields);
+
+			XmlElement idProperty = doc.CreateElement("d", "ID", kData);
+			idProperty.SetAttribute("type", kMetadata, "Edm.Int64");
+			idProperty.InnerText = id.ToString();
+			foreach (XmlNode p in properties.SelectNodes("*[local-name()='ID']"))
+				properties.RemoveChild(p);
+			properties.PrependChild(idProperty);
+			string root = "http://" + context.Request.Url.Authority + servicePath + "/";
+			string self = entitySet + "(" + id + "L)";
+			XmlElement entry = doc.DocumentElement;
+			XmlElement idElement = (XmlElement)entry.SelectSingleNode("a:id", ns) ?? (XmlElement)entry.PrependChild(doc.CreateElement("id", "http://www.w3.org/2005/Atom"));
+			idElement.InnerText = root + self;
+			XmlElement edit = doc.CreateElement("link", "http://www.w3.org/2005/Atom");
+			edit.SetAttribute("rel", "edit");
+			edit.SetAttribute("href", self);
+			entry.AppendChild(edit);
+
+			context.Response.AddHeader("Location", root + self);
+			context.Response.AddHeader("DataServiceVersion", "1.0;");
+			Answer(context, 201, "application/atom+xml;charset=utf-8", doc.OuterXml);
+		}
+
+		/// <summary>A results page: the stored rows of one result, as HTML tables.</summary>
+		static string Page(string page, System.Collections.Specialized.NameValueCollection query)
+		{
+			long id;
+			string[][] tables;
+			if (page == "details" && long.TryParse(query["sensor"], out id))
+				tables = new[] { new[] { "SensorTestResults", "ID" }, new[] { "SensorCmrr", "SensorTestResultsID" }, new[] { "SensorFilter", "SensorTestResultsID" } };
+			else if (page == "bagnolidetails" && long.TryParse(query["id"], out id))
+				tables = new[] { new[] { "BagnoliTestResults", "ID" }, new[] { "BagnoliTestData", "BagnoliTestResultsID" }, new[] { "BagnoliTestEmgGainSweep", "BagnoliTestResultsID" }, new[] { "BagnoliTestLineErrorSweep", "BagnoliTestResultsID" } };
+			else if (page == "tpmrftestresults" && long.TryParse(query["id"], out id))
+				tables = new[] { new[] { "TPMRfTestResults", "ID" }, new[] { "TPMRfRxTests", "TPMRfTestID" }, new[] { "TPMRfAccTests", "TPMRfTestID" } };
+			else
+				throw new InvalidOperationException("Unknown page " + page);
+
+			var html = new StringBuilder("<html><body>");
+			foreach (string[] t in tables)
+			{
+				html.Append("<h2>" + t[0] + "</h2><table border=\"1\">");
+				if (Scalar("SELECT name FROM sqlite_master WHERE type = 'table' AND name = @t", "@t", t[0]) != null)
+					using (SqliteCommand cmd = new SqliteCommand("SELECT * FROM " + t[0] + " WHERE " + t[1] + " = @id", sDb))
+					{
+						cmd.Parameters.AddWithValue("@id", id);
+						using (SqliteDataReader r = cmd.ExecuteReader())
+						{
+							html.Append("<tr>");
+							for (int i = 0; i < r.FieldCount; i++)
+								html.Append("<th>" + System.Security.SecurityElement.Escape(r.GetName(i)) + "</th>");
+							html.Append("</tr>");
+							while (r.Read())
+							{
+								html.Append("<tr>");
+								for (int i = 0; i < r.FieldCount; i++)
+									html.Append("<td>" + System.Security.SecurityElement.Escape(Convert.ToString(r.GetValue(i), System.Globalization.CultureInfo.InvariantCulture)) + "</td>");
+								html.Append("</tr>");
+							}
+						}
+					}
+				html.Append("</table>");
+			}
+			return html.Append("</body></html>").ToString();
 		}
 
 		static string Fault(string message)

@@ -302,7 +302,7 @@ namespace TrignoTesterCommon
 
             // Opens the results page for the new record in the default browser before the ID is
             // returned.
-            System.Diagnostics.Process.Start("http://203.0.113.10/TrignoTester/BagnoliDetails.aspx?id=" + testResultsID);
+            TesterSettings.OpenResultsPage("/TrignoTester/BagnoliDetails.aspx?id=" + testResultsID);
             return testResultsID;
         }
     }

@@ -118,7 +118,7 @@ namespace TrignoTesterCommon
             
             // The results page opens in the default browser only after every insert has returned,
             // so it can show all rows for this run.
-            Process.Start("http://203.0.113.10/trignotester/Details.aspx?sensor=" + sensorTestResultsID + "&sensorno=" + (sensorNo+1));
+            TesterSettings.OpenResultsPage("/trignotester/Details.aspx?sensor=" + sensorTestResultsID + "&sensorno=" + (sensorNo+1));
             return sensorTestResultsID;
         }        
     }

@@ -175,7 +175,7 @@ namespace TrignoTesterCommon
         {
             // A new context is made on each call, so rows from an earlier Save are not tracked
             // again.
-            context = new testdbEntities(new Uri("http://203.0.113.10/WCF/tpmrftester.svc"));
+            context = new testdbEntities(new Uri(TesterSettings.TestDbServiceAddress));
             context.SendingRequest += new EventHandler<SendingRequestEventArgs>(context_SendingRequest);
 
             TPMRfTestResult r = new TPMRfTestResult();
@@ -293,7 +293,7 @@ namespace TrignoTesterCommon
 
             // Launch the web page for this object
 
-            System.Diagnostics.Process.Start("http://203.0.113.10/trignotester/TpmRfTestResults.aspx?id=" + id);
+            TesterSettings.OpenResultsPage("/trignotester/TpmRfTestResults.aspx?id=" + id);
 
             // Return the new id generated - not used
 
