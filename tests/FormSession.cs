@@ -35,21 +35,33 @@ namespace Tests
 			});
 			mThread.SetApartmentState(ApartmentState.STA);
 			mThread.IsBackground = true;
+			sCurrent = this;
 			mThread.Start();
 			shown.WaitOne(20000);
 			Form = form;
 		}
 
+		// Tests run one at a time, so every message box belongs to the newest session. A timer of
+		// an older session that is still winding down answers for it too, each box once.
+		private static FormSession sCurrent;
+		private static readonly HashSet<Form> sAnswered = new HashSet<Form>();
+
 		private void AnswerMessageBoxes()
 		{
 			foreach (Form open in new ArrayList(Application.OpenForms))
 			{
-				if (!open.GetType().Name.Contains("MessageBox") || open.DialogResult != DialogResult.None)
+				if (!open.GetType().Name.Contains("MessageBox"))
 					continue;
-				FieldInfo text = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-				lock (Messages)
-					Messages.Add(text == null ? open.Text : (string)text.GetValue(open));
-				open.DialogResult = Answer;
+				FormSession target = sCurrent ?? this;
+				lock (sAnswered)
+				{
+					if (!sAnswered.Add(open))
+						continue;
+					FieldInfo text = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+					lock (target.Messages)
+						target.Messages.Add(text == null ? open.Text : (string)text.GetValue(open));
+					open.DialogResult = target.Answer;
+				}
 			}
 		}
 
@@ -82,6 +94,7 @@ namespace Tests
 		{
 			Form.BeginInvoke((MethodInvoker)delegate { Form.Close(); });
 			mThread.Join(10000);
+			sCurrent = null;
 		}
 	}
 
