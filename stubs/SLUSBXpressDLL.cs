@@ -369,7 +369,7 @@ public class SimulatedBase
 				Echo(frame);
 				if (mUpdateChip != null)
 				{
-					string file = mUpdateChip == "sensor" ? Path.Combine(Root, "sensor.bin") : Path.Combine(mDir, mUpdateChip + ".bin");
+					string file = ChipFile(mUpdateChip);
 					File.WriteAllBytes(file, mReceived.ToArray());
 					File.WriteAllText(file + ".slot", Slot(mUpdateChip).ToString());
 				}
@@ -390,10 +390,16 @@ public class SimulatedBase
 		Answer(frame[0] + 1, payload);
 	}
 
+	/// <summary>Where a chip's received image is kept: the sensor's beside the bases, the others in the base's folder.</summary>
+	string ChipFile(string chip)
+	{
+		return chip == "sensor" ? Path.Combine(Root, "sensor.bin") : Path.Combine(mDir, chip + ".bin");
+	}
+
 	/// <summary>The image slot to write: the one the chip did not take last time.</summary>
 	int Slot(string chip)
 	{
-		string file = (chip == "sensor" ? Path.Combine(Root, "sensor.bin") : Path.Combine(mDir, chip + ".bin")) + ".slot";
+		string file = ChipFile(chip) + ".slot";
 		return File.Exists(file) && File.ReadAllText(file).Trim() == "1" ? 2 : 1;
 	}
 

@@ -202,10 +202,10 @@ namespace SQ
 		{
 			History h = Update(inChan);
 			int quiet = QuietestStretch(h);
-			double baseline = NoiseBaseline(inChan);
-			if (quiet < 0 || baseline <= 0)
+			if (quiet < 0)
 				return 0;
-			return Math.Sqrt(StretchMean(h, quiet, b => b.MainsSquare)) / baseline;
+			double baseline = StretchMean(h, quiet, b => b.NoiseSquare);
+			return baseline > 0 ? Math.Sqrt(StretchMean(h, quiet, b => b.MainsSquare) / baseline) : 0;
 		}
 
 		/// <summary>The signal's rms over the whole history against the baseline.</summary>
