@@ -52,6 +52,33 @@ namespace Tests
 				Assert.Contains("DAC v0900", Chip(state, "dev0/dac.bin"));
 		}
 
+		static FormSession Start(string state, string devices)
+		{
+			File.WriteAllText(Path.Combine(state, "bases.txt"), devices);
+			return new FormSession(() => typeof(Downgrade).Assembly.EntryPoint.Invoke(null, new object[] { new[] { Current } }));
+		}
+
+		[Fact]
+		public void StartTakesTheFirstBaseDeviceAndNoOther()
+		{
+			string state = SimulatedBaseState.Fresh();
+			using (var s = Start(state, "usbdongle_x\nhub_y\n"))
+			{
+				UpdateStatus status = s.Field<UpdateStatus>("downgradeStatus");
+				s.Click("link_downgradeBaseFirmware_LinkClicked");
+				Assert.True(s.WaitFor(() => s.OnUi(() => status.StatusText) == "Error: Error writing to USB.", 30), s.OnUi(() => status.StatusText));
+			}
+			Assert.False(Directory.Exists(Path.Combine(state, "dev0")) || Directory.Exists(Path.Combine(state, "dev1")));
+			using (var s = Start(state, "hub_y\nbase_sim1\n"))
+			{
+				UpdateStatus status = s.Field<UpdateStatus>("downgradeStatus");
+				s.Click("link_downgradeBaseFirmware_LinkClicked");
+				Assert.True(s.WaitFor(() => s.OnUi(() => status.StatusText) == "Update Complete", 90), s.OnUi(() => status.StatusText));
+			}
+			Assert.Contains("MASTER v2909", Chip(state, "dev1/master.bin"));
+			Assert.False(Directory.Exists(Path.Combine(state, "dev0")));
+		}
+
 		[Fact]
 		public void DowngradeSensorPairsAndSendsTheClassicImage()
 		{

@@ -16,29 +16,40 @@ namespace Tests
 	/// </summary>
 	public sealed class FormSession : IDisposable
 	{
-		public readonly Form Form;
+		public Form Form { get; private set; }
 		public readonly List<string> Messages = new List<string>();
 		public DialogResult Answer = DialogResult.OK;
 		private readonly Thread mThread;
 
-		public FormSession(Func<Form> create)
+		public FormSession(Func<Form> create) : this(() => Application.Run(create()))
 		{
-			Form form = null;
+		}
+
+		/// <summary>Runs start (a form, or the program's Main) on its own UI thread; Form is the first form that shows.</summary>
+		public FormSession(Action start)
+		{
 			var shown = new ManualResetEvent(false);
 			mThread = new Thread(() =>
 			{
-				form = create();
 				var timer = new System.Windows.Forms.Timer { Interval = 100 };
-				timer.Tick += delegate { AnswerMessageBoxes(); };
-				form.Shown += delegate { timer.Start(); shown.Set(); };
-				Application.Run(form);
+				timer.Tick += delegate
+				{
+					foreach (Form open in new ArrayList(Application.OpenForms))
+						if (Form == null && open.Visible && !open.GetType().Name.Contains("MessageBox"))
+						{
+							Form = open;
+							shown.Set();
+						}
+					AnswerMessageBoxes();
+				};
+				timer.Start();
+				start();
 			});
 			mThread.SetApartmentState(ApartmentState.STA);
 			mThread.IsBackground = true;
 			sCurrent = this;
 			mThread.Start();
 			shown.WaitOne(20000);
-			Form = form;
 		}
 
 		// Tests run one at a time, so every message box belongs to the newest session. A timer of

@@ -25,7 +25,7 @@ namespace GalmeRa
             int devIdx = 0, numDevices = 0;
             StringBuilder product = new StringBuilder(256);
             SLUSBXpressDLL.SI_GetNumDevices(ref numDevices);
-            while (devIdx < numDevices - 1 &&
+            while (devIdx < numDevices &&
                 !(SLUSBXpressDLL.SI_GetProductString(devIdx, product, (int)SLUSBXpressDLL.SI_RETURN.SI_RETURN_SERIAL_NUMBER) == 0 && product.ToString().StartsWith("base_")))
                 devIdx++;
             string version = args.FirstOrDefault(a => a != "--digital") ?? "";
