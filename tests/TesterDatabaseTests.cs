@@ -152,16 +152,29 @@ namespace Tests
 				"TX 2440 transmit power failure, power = 19 dBm", "TX 2402 OMAP power failure", "RX radio 2 2440 sensitivity failure" }, bad.Validate().ToArray());
 		}
 
+		/// <summary>The rows of each table on a results page, header rows left out.</summary>
+		static int[] Rows(string page)
+		{
+			return page.Split(new[] { "<h2>" }, StringSplitOptions.None).Skip(1).Select(t => t.Split(new[] { "<tr>" }, StringSplitOptions.None).Length - 2).ToArray();
+		}
+
 		[Fact]
-		public void TpmResultsAreSavedThroughTheService()
+		public void TpmResultsAreSavedThroughTheServiceAndListedOnTheirPage()
 		{
 			int id = GoodTpm().Save();
-			Assert.True(id > 0);
-			Assert.Equal("TPM-5", mServer.Scalar("SELECT DutSerial FROM TPMRfTestResults WHERE ID = @id", "@id", id));
+			TpmRfTestResults other = GoodTpm();
+			other.DutSerial = "TPM-6";
+			other.RxTest[0].Power = -77;
+			int otherId = other.Save();
+			Assert.True(id > 0 && otherId != id);
 			Assert.StartsWith("Tested at station ", (string)mServer.Scalar("SELECT Comments FROM TPMRfTestResults WHERE ID = @id", "@id", id));
-			Assert.Equal(2L, mServer.Scalar("SELECT COUNT(*) FROM TPMRfRxTests WHERE TPMRfTestID = @id", "@id", id.ToString()));
-			Assert.Equal(24L, mServer.Scalar("SELECT COUNT(*) FROM TPMRfAccTests WHERE TPMRfTestID = @id", "@id", id.ToString()));
-			Assert.Contains("<td>TPM-5</td>", Page("/trignotester/TpmRfTestResults.aspx?id=" + id));
+			string page = Page("/trignotester/TpmRfTestResults.aspx?id=" + id), otherPage = Page("/trignotester/TpmRfTestResults.aspx?id=" + otherId);
+			Assert.Equal(new[] { 1, 2, 24 }, Rows(page));
+			Assert.Equal(new[] { 1, 2, 24 }, Rows(otherPage));
+			Assert.Contains("<td>TPM-5</td>", page);
+			Assert.DoesNotContain("TPM-6", page);
+			Assert.Contains("<td>-77</td>", otherPage);
+			Assert.DoesNotContain("<td>-77</td>", page);
 		}
 	}
 }

@@ -5,7 +5,8 @@
 //   SOAP InsertOnlyUniqueAndReturnIDSmartSensors(s, t)  settings text t under its hash s in SmartSensorIniFiles
 //   SOAP InsertOnlyUniqueAndReturnID(s, t)              the same in TesterIniFiles
 //   SOAP Save<NAME>(fields...)                          one row of table NAME holding every field sent
-//   POST .../tpmrftester.svc/<SET> (an Atom entry)      one row of table SET; answers 201 with the entry and its new ID
+//   POST .../tpmrftester.svc/<SET> (an Atom entry)      one row of table SET, each property stored as its m:type;
+//                                                       answers 201 with the entry and its new ID
 //   GET  .../Details.aspx?sensor=, BagnoliDetails.aspx?id=, TpmRfTestResults.aspx?id=
 //                                                       the stored rows of that result as an HTML table
 // Each SOAP call answers the id of the (new or existing) row.
@@ -94,7 +95,7 @@ namespace ResultsServer
 			else if (op == "InsertOnlyUniqueAndReturnID")
 				id = InsertOnlyUnique("TesterIniFiles", Field(fields, "s"), Field(fields, "t"));
 			else if (op.StartsWith("Save") && sName.IsMatch(op))
-				id = InsertRow(op.Substring(4), fields);
+				id = InsertRow(op.Substring(4), fields.ConvertAll(f => new KeyValuePair<string, object>(f.Key, f.Value)));
 			else
 				throw new InvalidOperationException("Unknown operation " + op);
 
@@ -132,8 +133,8 @@ namespace ResultsServer
 			return Convert.ToInt64(Scalar("SELECT last_insert_rowid()"));
 		}
 
-		/// <summary>A new row of the table, with a column for every field (added when first seen).</summary>
-		static long InsertRow(string table, List<KeyValuePair<string, string>> fields)
+		/// <summary>A new row of the table, with a column for every field (added when first seen, typed as its value).</summary>
+		static long InsertRow(string table, List<KeyValuePair<string, object>> fields)
 		{
 			Scalar("CREATE TABLE IF NOT EXISTS " + table + " (ID INTEGER PRIMARY KEY AUTOINCREMENT, Saved TEXT)");
 			var columns = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
@@ -148,7 +149,7 @@ namespace ResultsServer
 				if (!sName.IsMatch(f.Key) || names.Contains(f.Key))
 					continue;
 				if (!columns.Contains(f.Key))
-					Scalar("ALTER TABLE " + table + " ADD COLUMN " + f.Key);
+					Scalar("ALTER TABLE " + table + " ADD COLUMN " + f.Key + (f.Value is long ? " INTEGER" : f.Value is double ? " REAL" : f.Value is bool ? " BOOLEAN" : f.Value is DateTime ? " DATETIME" : ""));
 				names.Add(f.Key);
 				values.Add("@" + f.Key);
 				values.Add(f.Value);
@@ -168,10 +169,10 @@ namespace ResultsServer
 			ns.AddNamespace("m", kMetadata);
 			ns.AddNamespace("a", "http://www.w3.org/2005/Atom");
 			XmlElement properties = (XmlElement)doc.SelectSingleNode("//m:properties", ns);
-			var fields = new List<KeyValuePair<string, string>>();
+			var fields = new List<KeyValuePair<string, object>>();
 			foreach (XmlNode p in properties.ChildNodes)
 				if (p is XmlElement && p.LocalName != "ID" && ((XmlElement)p).GetAttribute("null", kMetadata) != "true")
-					fields.Add(new KeyValuePair<string, string>(p.LocalName, p.InnerText));
+					fields.Add(new KeyValuePair<string, object>(p.LocalName, Typed((XmlElement)p)));
 			long id = InsertRow(entitySet, fields);
 
 			XmlElement idProperty = doc.CreateElement("d", "ID", kData);
@@ -193,6 +194,24 @@ namespace ResultsServer
 			context.Response.AddHeader("Location", root + self);
 			context.Response.AddHeader("DataServiceVersion", "1.0;");
 			Answer(context, 201, "application/atom+xml;charset=utf-8", doc.OuterXml);
+		}
+
+		/// <summary>A property's value as the type that the entry gives it (m:type; text when none).</summary>
+		static object Typed(XmlElement property)
+		{
+			string text = property.InnerText;
+			switch (property.GetAttribute("type", kMetadata))
+			{
+				case "Edm.Byte": case "Edm.SByte": case "Edm.Int16": case "Edm.Int32": case "Edm.Int64":
+					return XmlConvert.ToInt64(text);
+				case "Edm.Single": case "Edm.Double": case "Edm.Decimal":
+					return XmlConvert.ToDouble(text);
+				case "Edm.Boolean":
+					return XmlConvert.ToBoolean(text);
+				case "Edm.DateTime":
+					return XmlConvert.ToDateTime(text, XmlDateTimeSerializationMode.RoundtripKind);
+			}
+			return text;
 		}
 
 		/// <summary>A results page: the stored rows of one result, as HTML tables.</summary>
