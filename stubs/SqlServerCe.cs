@@ -1,8 +1,9 @@
 // STAND-IN for System.Data.SqlServerCe (SQL Server Compact, Windows only), over SQLite through
 // Mono.Data.Sqlite. Only the members the project calls. It gives the given SQL what SQL Server
 // Compact gives it: GETDATE(), SELECT @@IDENTITY (a decimal), COUNT(*) as an int, typed columns
-// (datetime as DateTime, bit as bool, int as int, bigint as long), the INFORMATION_SCHEMA.TABLES
-// and INFORMATION_SCHEMA.COLUMNS views, and every SQLite error as a SqlCeException.
+// (datetime as DateTime, bit as bool, int as int, bigint as long), a text value compared with a
+// datetime column read as a date, the INFORMATION_SCHEMA.TABLES and INFORMATION_SCHEMA.COLUMNS
+// views, and every SQLite error as a SqlCeException.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -78,6 +79,7 @@ namespace System.Data.SqlServerCe
 		static readonly Regex sColumns = new Regex(@"INFORMATION_SCHEMA\.COLUMNS", RegexOptions.IgnoreCase);
 		static readonly Regex sIdentity = new Regex(@"^\s*SELECT\s+@@IDENTITY\s*$", RegexOptions.IgnoreCase);
 		static readonly Regex sCount = new Regex(@"^\s*SELECT\s+COUNT\s*\(", RegexOptions.IgnoreCase);
+		static readonly Regex sCompared = new Regex(@"\bFROM\s+(\w+)\s+WHERE\s+(\w+)\s*[<>=]+\s*(@\w+)", RegexOptions.IgnoreCase);
 
 		readonly string mText;
 		readonly SqlCeConnection mConnection;
@@ -104,8 +106,22 @@ namespace System.Data.SqlServerCe
 			SqliteCommand command = new SqliteCommand(text, mConnection.Connection);
 			foreach (KeyValuePair<string, object> p in mParameters.Items)
 				if (Regex.IsMatch(text, Regex.Escape(p.Key) + @"\b"))
-					command.Parameters.AddWithValue(p.Key, p.Value ?? DBNull.Value);
+					command.Parameters.AddWithValue(p.Key, ComparedWithDate(text, p) ? DateTime.Parse((string)p.Value, CultureInfo.CurrentCulture) : p.Value ?? DBNull.Value);
 			return command;
+		}
+
+		/// <summary>A text value compared with a datetime column: SQL Server Compact reads it as a date.</summary>
+		bool ComparedWithDate(string text, KeyValuePair<string, object> p)
+		{
+			Match m = sCompared.Match(text);
+			if (!(p.Value is string) || !m.Success || m.Groups[3].Value != p.Key)
+				return false;
+			using (SqliteCommand type = new SqliteCommand("SELECT lower(type) FROM pragma_table_info(@table) WHERE name = @column COLLATE NOCASE", mConnection.Connection))
+			{
+				type.Parameters.AddWithValue("@table", m.Groups[1].Value);
+				type.Parameters.AddWithValue("@column", m.Groups[2].Value);
+				return "datetime".Equals(type.ExecuteScalar());
+			}
 		}
 
 		public int ExecuteNonQuery()

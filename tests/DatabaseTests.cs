@@ -179,6 +179,28 @@ namespace Tests
 		}
 
 		[Fact]
+		public void DateSearchFindsTheUsersCreatedBeforeOrAfterThePickedDate()
+		{
+			FreshDatabase();
+			DBUserCollection users = DB.Get().UserCollection;
+			foreach (string name in new[] { "old", "recent", "new" })
+				users.Add(User(name, 100));
+			users.SetDateCreatedAndModified(users.FindItemByName("old"), DateTime.Today.AddDays(-60), DateTime.Today);
+			users.SetDateCreatedAndModified(users.FindItemByName("recent"), DateTime.Today.AddDays(-10), DateTime.Today);
+			DBSearchColumn created = new DBSearchColumn("EWUser", "DateCreated");
+			Func<int, int, string[]> search = (comparator, daysAgo) =>
+			{
+				var picker = (DateTimePicker)created.GetValueControl();
+				picker.CreateControl();
+				picker.Value = DateTime.Today.AddDays(-daysAgo);
+				return new DBSearchOperation(created, created.GetComparators()[comparator], picker).PerformSearch().Select(r => r.Name).OrderBy(n => n).ToArray();
+			};
+			Assert.Equal(new[] { "old" }, search(0, 30));
+			Assert.Equal(new[] { "new", "recent" }, search(1, 30));
+			Assert.Equal(new[] { "new" }, search(1, 1));
+		}
+
+		[Fact]
 		public void ExportWritesTheRunsIntoAZipAndImportReadsThemBack()
 		{
 			string dir = FreshDatabase();
