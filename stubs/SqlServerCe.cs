@@ -104,16 +104,16 @@ namespace System.Data.SqlServerCe
 			text = sColumns.Replace(text, "(SELECT m.name AS TABLE_NAME, p.name AS COLUMN_NAME, lower(p.type) AS DATA_TYPE, p.cid + 1 AS ORDINAL_POSITION " +
 				"FROM sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type = 'table' AND m.name NOT LIKE 'sqlite_%')");
 			SqliteCommand command = new SqliteCommand(text, mConnection.Connection);
+			Match compared = sCompared.Match(text);
 			foreach (KeyValuePair<string, object> p in mParameters.Items)
 				if (Regex.IsMatch(text, Regex.Escape(p.Key) + @"\b"))
-					command.Parameters.AddWithValue(p.Key, ComparedWithDate(text, p) ? DateTime.Parse((string)p.Value, CultureInfo.CurrentCulture) : p.Value ?? DBNull.Value);
+					command.Parameters.AddWithValue(p.Key, ComparedWithDate(compared, p) ? DateTime.Parse((string)p.Value, CultureInfo.CurrentCulture) : p.Value ?? DBNull.Value);
 			return command;
 		}
 
 		/// <summary>A text value compared with a datetime column: SQL Server Compact reads it as a date.</summary>
-		bool ComparedWithDate(string text, KeyValuePair<string, object> p)
+		bool ComparedWithDate(Match m, KeyValuePair<string, object> p)
 		{
-			Match m = sCompared.Match(text);
 			if (!(p.Value is string) || !m.Success || m.Groups[3].Value != p.Key)
 				return false;
 			using (SqliteCommand type = new SqliteCommand("SELECT lower(type) FROM pragma_table_info(@table) WHERE name = @column COLLATE NOCASE", mConnection.Connection))
