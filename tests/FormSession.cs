@@ -20,6 +20,7 @@ namespace Tests
 		public readonly List<string> Messages = new List<string>();
 		public DialogResult Answer = DialogResult.OK;
 		private readonly Thread mThread;
+		private readonly ManualResetEvent mShown = new ManualResetEvent(false);
 
 		public FormSession(Func<Form> create) : this(() => Application.Run(create()))
 		{
@@ -28,20 +29,10 @@ namespace Tests
 		/// <summary>Runs start (a form, or the program's Main) on its own UI thread; Form is the first form that shows.</summary>
 		public FormSession(Action start)
 		{
-			var shown = new ManualResetEvent(false);
 			mThread = new Thread(() =>
 			{
 				var timer = new System.Windows.Forms.Timer { Interval = 100 };
-				timer.Tick += delegate
-				{
-					foreach (Form open in new ArrayList(Application.OpenForms))
-						if (Form == null && open.Visible && !open.GetType().Name.Contains("MessageBox"))
-						{
-							Form = open;
-							shown.Set();
-						}
-					AnswerMessageBoxes();
-				};
+				timer.Tick += delegate { WatchForms(); };
 				timer.Start();
 				start();
 			});
@@ -49,7 +40,7 @@ namespace Tests
 			mThread.IsBackground = true;
 			sCurrent = this;
 			mThread.Start();
-			shown.WaitOne(20000);
+			mShown.WaitOne(20000);
 		}
 
 		// Tests run one at a time, so every message box belongs to the newest session. A timer of
@@ -57,12 +48,20 @@ namespace Tests
 		private static FormSession sCurrent;
 		private static readonly HashSet<Form> sAnswered = new HashSet<Form>();
 
-		private void AnswerMessageBoxes()
+		/// <summary>Takes the first form that shows as Form, and answers every message box.</summary>
+		private void WatchForms()
 		{
 			foreach (Form open in new ArrayList(Application.OpenForms))
 			{
 				if (!open.GetType().Name.Contains("MessageBox"))
+				{
+					if (Form == null && open.Visible)
+					{
+						Form = open;
+						mShown.Set();
+					}
 					continue;
+				}
 				FormSession target = sCurrent ?? this;
 				lock (sAnswered)
 				{
