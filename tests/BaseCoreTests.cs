@@ -47,6 +47,23 @@ namespace Tests
 			Assert.Same(cmd, CommandStack.Get().Peek());
 		}
 
+		class FailingCmd : CmdBase
+		{
+			public override void Do()
+			{
+				base.Do();
+				throw new InvalidOperationException("no device");
+			}
+		}
+
+		[Fact]
+		public void BackgroundCommandThatFailsClosesTheDialogAndReachesTheCaller()
+		{
+			var cmd = new FailingCmd();
+			Assert.Equal("no device", Assert.Throws<InvalidOperationException>(() => CommandStack.Get().BackgroundPushAndDo(cmd)).Message);
+			Assert.DoesNotContain(cmd, CommandStack.Get());
+		}
+
 		[Fact]
 		public void BusyDialogClosedBeforeItIsShownStillCloses()
 		{
@@ -101,6 +118,39 @@ namespace Tests
 				Assert.True(item.Checked && small.Checked);
 				CommandManager.Get().Commands.Remove(cmd);
 			}
+		}
+
+		static void Click(object control, string handler, EventArgs e)
+		{
+			control.GetType().GetMethod(handler, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { e });
+		}
+
+		[Fact]
+		public void ControlsAddedAgainRunTheCommandOnceAndOthersNotAtAll()
+		{
+			int executed = 0;
+			var item = new ToolStripMenuItem("Run");
+			var menu = new MenuItem("Run");
+			var button = new Button();
+			var toolbar = new ToolBar();
+			var attached = new ToolBarButton("on");
+			var loose = new ToolBarButton("off");
+			toolbar.Buttons.AddRange(new[] { attached, loose });
+			var cmd = new Command("test.again", (c, command) => executed++, (c, command) => { });
+			CommandManager.Get().Commands.Add(cmd);
+			cmd.CommandUIControls.Add(new object[] { item, menu, button, attached });
+			cmd.CommandUIControls.Remove(new object[] { item, menu });
+			cmd.CommandUIControls.Add(new object[] { item, menu });
+			Click(item, "OnClick", EventArgs.Empty);
+			Click(menu, "OnClick", EventArgs.Empty);
+			Assert.Equal(2, executed);
+			cmd.CommandUIControls.Remove(button);
+			Click(button, "OnClick", EventArgs.Empty);
+			Click(toolbar, "OnButtonClick", new ToolBarButtonClickEventArgs(loose));
+			Assert.Equal(2, executed);
+			Click(toolbar, "OnButtonClick", new ToolBarButtonClickEventArgs(attached));
+			Assert.Equal(3, executed);
+			CommandManager.Get().Commands.Remove(cmd);
 		}
 	}
 
@@ -222,10 +272,12 @@ namespace Tests
 			var files = new EnumDescriptionOrColor(typeof(EMMFileType));
 			Assert.Equal("WAV format", files.ConvertTo(null, null, EMMFileType.eWAVe, typeof(string)));
 			Assert.Equal(EMMFileType.eAVI, files.ConvertFrom(null, null, "AVI format"));
+			Assert.True(files.IsValid(EMMFileType.eAVI));
 		}
 
 		class EditorService : IServiceProvider, IWindowsFormsEditorService
 		{
+			public DialogResult Result = DialogResult.OK;
 			public object GetService(Type serviceType) { return this; }
 			public void CloseDropDown() { }
 			public void DropDownControl(Control control) { }
@@ -234,7 +286,7 @@ namespace Tests
 				DataGridView grid = (DataGridView)dialog.Controls[0];
 				grid.Rows[0].Cells[1].Value = "changed";
 				grid.Rows.Add("added", "new");
-				return DialogResult.OK;
+				return Result;
 			}
 		}
 
@@ -246,6 +298,7 @@ namespace Tests
 			var edited = (PersistentPropertySet)new DictionaryEditor().EditValue(null, new EditorService(), set);
 			Assert.Equal("changed", edited["kept"]);
 			Assert.Equal("new", edited["added"]);
+			Assert.Same(set, new DictionaryEditor().EditValue(null, new EditorService { Result = DialogResult.Cancel }, set));
 			Assert.Equal(UITypeEditorEditStyle.Modal, new DictionaryEditor().GetEditStyle(null));
 		}
 	}

@@ -52,6 +52,10 @@ namespace Tests
 			CommandStack.Get().PushAndDo(new UserCmdDeleteUser(back));
 			Assert.Null(DB.Get().UserCollection.FindItemByName("ann"));
 			Assert.Equal(1, DB.Get().UserCollection.Count);
+			// A link to a deleted user shows as an empty name.
+			var userLinks = new UserLinkConverter();
+			Assert.Equal("", userLinks.ConvertTo(null, null, ann.Key, typeof(string)));
+			Assert.Equal("bob", userLinks.ConvertTo(null, null, DB.Get().UserCollection.FindItemByName("bob").Key, typeof(string)));
 
 			DBSystemItem me = DBSystemItem.ThisSystem();
 			Assert.Equal(Environment.MachineName, me.Name);
@@ -62,6 +66,29 @@ namespace Tests
 			Assert.Equal("lab 4", DB.Get().SystemCollection.FindItemByName("rig-2").SystemLocation);
 			CommandStack.Get().PushAndDo(new SystemCmdDeleteSystem(rig));
 			Assert.Null(DB.Get().SystemCollection.FindItemByName("rig-2"));
+		}
+
+		[Fact]
+		public void ListenerOnTheUiThreadReadsTheCollectionWhileAnotherThreadChangesIt()
+		{
+			FreshDatabase();
+			using (var s = new FormSession(() => new Form()))
+			{
+				Sysout.MF = s.Form;
+				DBUserCollection users = DB.Get().UserCollection;
+				var seen = new List<int>();
+				DBCollectionBase<DBUserItem>.DBCollectionChangedEvent listener = (sender, e) => seen.Add(users.ToList().Count);
+				users.DBCollectionChanged += listener;
+				Exception error = null;
+				var worker = new System.Threading.Thread(() => { try { DBUserItem dan = User("dan", 150); users.Add(dan); users.Delete(dan); } catch (Exception e) { error = e; } }) { IsBackground = true };
+				worker.Start();
+				bool done = worker.Join(10000);
+				users.DBCollectionChanged -= listener;
+				Sysout.MF = null;
+				Assert.True(done);
+				Assert.Null(error);
+				Assert.Equal(new[] { 1, 0 }, seen.ToArray());
+			}
 		}
 
 		[Fact]
@@ -123,6 +150,14 @@ namespace Tests
 			Assert.Equal(new[] { "file-2" }, DB.Get().FileMappingCollection.MostRecentHPFData(1).Select(f => f.Name).ToArray());
 		}
 
+		static string Stored(object value)
+		{
+			var bytes = new MemoryStream();
+			using (var zip = new System.IO.Compression.GZipStream(bytes, System.IO.Compression.CompressionMode.Compress))
+				new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(zip, value);
+			return Convert.ToBase64String(bytes.ToArray());
+		}
+
 		[Fact]
 		public void StoredObjectsReadBackEqual()
 		{
@@ -131,6 +166,9 @@ namespace Tests
 			var config = new DBTestDescriptionConfig("cfg", "", new List<string> { "a", "b" }, 3, 4);
 			configs.Add(config);
 			Assert.Equal(new List<string> { "a", "b" }, (List<string>)configs.FindItemByKey(config.Key).ConfigObject);
+			// Stored data naming another framework class is refused.
+			Assert.Throws<System.Runtime.Serialization.SerializationException>(() => new DBTestDescriptionConfig().ConfigObjectRaw = Stored(new System.Text.StringBuilder("x")));
+			Assert.Equal(new[] { 5 }, (int[])new DBTestDescriptionConfig { ConfigObjectRaw = Stored(new[] { 5 }) }.ConfigObject);
 
 			var pipeline = new DBPipelineConfiguration("pipe", "", new List<int> { 1, 2, 3 }, 5, 6, 7);
 			new DBPipelineConfigurationCollection().Add(pipeline);
@@ -157,6 +195,9 @@ namespace Tests
 			Assert.Equal(new[] { "start" }, found.Select(m => m.Name).ToArray());
 			Assert.Equal(Color.Red.ToArgb(), found[0].Color.ToArgb());
 			Assert.Empty(new DBUserMarkCollection().FindMarksByTime(9, 200, 800));
+			// A later query of another window leaves the list handed out earlier as it was.
+			Assert.Single(marks.FindMarksByTime(8, 0, 1000));
+			Assert.Equal(new[] { "start" }, found.Select(m => m.Name).ToArray());
 		}
 
 		[Fact]
@@ -176,6 +217,12 @@ namespace Tests
 			Assert.Equal("carol", search(DBComparatorType.Exactly, "carol").Single().Name);
 			Assert.Single(search(DBComparatorType.SimilarTo, "aro"));
 			Assert.Empty(search(DBComparatorType.Exactly, ""));
+
+			// A number column takes values past 100.
+			DBSearchColumn id = users.GetColumns().Single(c => c.ColumnName == "ID");
+			var number = (NumericUpDown)id.GetValueControl();
+			number.Value = 1000;
+			Assert.Equal("carol", new DBSearchOperation(id, id.GetComparators()[0], number).PerformSearch().Single().Name);
 		}
 
 		[Fact]

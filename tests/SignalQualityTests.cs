@@ -130,6 +130,12 @@ namespace Tests
 				Assert.True(Convert.ToDouble(line.Value) > 2);
 				Assert.Equal(Color.Red, AnchorColor(line));
 				Assert.True(s.OnUi(() => s.Field<Label>("label_clipping").Visible));
+				// The timer's updates settle on the line score that an immediate update shows.
+				for (int i = 0; i < 12; i++)
+					s.OnUi(() => { dialog.UpdateValues(false); return 0; });
+				double settled = Convert.ToDouble(line.Value);
+				s.OnUi(() => { dialog.UpdateValues(true); return 0; });
+				Assert.InRange(settled, 0.99 * Convert.ToDouble(line.Value), 1.01 * Convert.ToDouble(line.Value));
 
 				s.OnUi(() => { dialog.Close(); return 0; });
 				Assert.False(s.OnUi(() => dialog.Visible));

@@ -48,20 +48,34 @@ namespace Base
             Form busy = new BusyDialog();
             Thread thread = new System.Threading.Thread(
                 new ParameterizedThreadStart(BackgroundPushAndDoWorker));
-            thread.Start(new ThreadStartData(inCmd, busy));
+            ThreadStartData data = new ThreadStartData(inCmd, busy);
+            thread.Start(data);
             // Blocks the calling thread until the worker closes this dialog.
             busy.ShowDialog();
+            // As with PushAndDo, a Do() that throws reaches the caller and is not recorded.
+            if (data.Error != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(data.Error).Throw();
         }
 
         /// <summary>
         /// Runs on the new thread: the command is done and recorded there, and the dialog is closed
-        /// last, which ends the ShowDialog call.
+        /// last, which ends the ShowDialog call, also when Do() throws.
         /// </summary>
         private void BackgroundPushAndDoWorker(Object data)
         {
-            (data as ThreadStartData).Cmd.Do();
-            Push((data as ThreadStartData).Cmd);
-            ((data as ThreadStartData).Dialog as BusyDialog).ThreadSafeClose();
+            try
+            {
+                (data as ThreadStartData).Cmd.Do();
+                Push((data as ThreadStartData).Cmd);
+            }
+            catch (Exception ex)
+            {
+                (data as ThreadStartData).Error = ex;
+            }
+            finally
+            {
+                ((data as ThreadStartData).Dialog as BusyDialog).ThreadSafeClose();
+            }
         }
 
         /// <summary>
@@ -72,6 +86,7 @@ namespace Base
         {
             public CmdBase Cmd = null;
             public Form Dialog = null;
+            public Exception Error = null;
 
             public ThreadStartData(CmdBase inCmd, Form inDialog)
             {

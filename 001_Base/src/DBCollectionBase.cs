@@ -235,10 +235,11 @@ namespace Base
             lock (this.collectionSync)
             {
                 newItem.CommitModifications();
-
-                // Listeners are notified while collectionSync is still held.
-                this.RaiseItemAdded(this, newItem);
             }
+            // Listeners are notified after collectionSync is released: a listener on the UI
+            // thread that reads the collection would otherwise wait for the lock while this
+            // thread waits for it.
+            this.RaiseItemAdded(this, newItem);
 
             return newItem;
         }
@@ -273,15 +274,15 @@ namespace Base
                     SqlCeCommand cmd = new SqlCeCommand(@"DELETE FROM " + this.mTableName + " WHERE ID=@id", cn);
                     cmd.Parameters.Add("@id", inVictimItem.Key);
                     cmd.ExecuteNonQuery();
-
-                    // Raised only after the DELETE has run without a SqlCeException.
-                    this.RaiseItemDeleted(this, inVictimItem);
                 }
                 catch (SqlCeException e)
                 {
                     throw new DBException(e);
                 }
             }
+            // Raised only after the DELETE has run without a SqlCeException, and outside
+            // collectionSync, as in Add.
+            this.RaiseItemDeleted(this, inVictimItem);
         }
 
         public void SetDateCreatedAndModified(T inVictimItem, DateTime inCreation, DateTime inModification)

@@ -77,7 +77,10 @@ namespace Base {
                 return tb;
             }
             if (ty.Equals(typeof(Int64))) {
-                return new NumericUpDown();
+                // The default range ends at 100, which would keep larger IDs and numbers out.
+                NumericUpDown nud = new NumericUpDown();
+                nud.Maximum = Int64.MaxValue;
+                return nud;
             }
             if (ty.Equals(typeof(DateTime))) {
                 return new DateTimePicker();

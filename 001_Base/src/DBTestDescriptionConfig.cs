@@ -255,7 +255,31 @@ namespace Base
                 if (assemblyToLookIn != null)
                     typeToDeserialize = assemblyToLookIn.GetType(sOriginalTypename); // Try again.
             }
+            if (typeToDeserialize == null)
+                typeToDeserialize = Type.GetType(typeName + ", " + assemblyName);
+            // A null answer would let the formatter load the type itself, so a type that may not be read is refused here.
+            if (typeToDeserialize == null || !IsAllowed(typeToDeserialize))
+                throw new SerializationException("Stored data names a type that may not be read: " + typeName);
             return typeToDeserialize;
+        }
+
+        /// <summary>
+        /// Stored data holds the program's own classes and the framework's values, strings and
+        /// collections; any other framework class (a delegate, a class that acts while it is read)
+        /// is refused.
+        /// </summary>
+        private static bool IsAllowed(Type type)
+        {
+            if (type.IsArray)
+                return IsAllowed(type.GetElementType());
+            if (type.IsGenericType)
+                foreach (Type argument in type.GetGenericArguments())
+                    if (!IsAllowed(argument))
+                        return false;
+            if (type.Assembly != typeof(object).Assembly && !type.Assembly.GlobalAssemblyCache)
+                return true;
+            return type.IsValueType || type == typeof(string) ||
+                type.Namespace == "System.Collections" || type.Namespace == "System.Collections.Generic";
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Base
                 {
                     DB.Get().CloseConnection();
                     conn = DB.Get().GetConnection();
-                    SqlCeCommand cmd = new SqlCeCommand(@"ALTER TABLE " + mTableName + @" ADD COLUMN EWProjectID BIGINT DEFAULT(0) NOT NULL REFERENCES EWProject(ID)", conn);
+                    SqlCeCommand cmd = new SqlCeCommand(@"ALTER TABLE " + mTableName + @" ADD EWProjectID BIGINT DEFAULT(0) NOT NULL REFERENCES EWProject(ID)", conn);
                     cmd.ExecuteScalar();
                 }
                 catch (SqlCeException ex)

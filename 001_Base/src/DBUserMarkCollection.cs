@@ -24,33 +24,35 @@ namespace Base
 
         public List<DBUserMarkItem> FindMarksByTime(long dataset, long t1, long t2)
         {
-            // Some simple checks to see if we've just returned
-            // this query - in which case, we can return our previous
-            // result.
-            if (dataset == mCacheDataset && t1 == mCacheT1 && t2 == mCacheT2)
-                return mCacheResults;
-
-            // Check to see if we are looking within a range, which
-            // would mean we can just take some before and after as a
-            // past cached result.
-            if (dataset == mCacheDataset && t1 >= mCacheT1 && t2 <= mCacheT2)
-            {
-                // A narrower query gets a new filtered list. For example, with 0–1000 cached, a
-                // query for 200–300 keeps only samples in 200..300. An exact repeat instead
-                // returns the cached list itself.
-                List<DBUserMarkItem> results = new List<DBUserMarkItem>();
-                for (int i = 0; i < mCacheResults.Count; i++)
-                {
-                    if (mCacheResults[i].SampleNumber >= t1 && mCacheResults[i].SampleNumber <= t2)
-                        results.Add(mCacheResults[i]);
-                }
-                return results;
-            }
-
-            // No cache possible, retrieve.
+            // The cache's list and bounds are read and replaced together under the lock.
             lock (collectionSync)
             {
-                mCacheResults.Clear();
+                // Some simple checks to see if we've just returned
+                // this query - in which case, we can return our previous
+                // result.
+                if (dataset == mCacheDataset && t1 == mCacheT1 && t2 == mCacheT2)
+                    return mCacheResults;
+
+                // Check to see if we are looking within a range, which
+                // would mean we can just take some before and after as a
+                // past cached result.
+                if (dataset == mCacheDataset && t1 >= mCacheT1 && t2 <= mCacheT2)
+                {
+                    // A narrower query gets a new filtered list. For example, with 0–1000 cached, a
+                    // query for 200–300 keeps only samples in 200..300. An exact repeat instead
+                    // returns the cached list itself.
+                    List<DBUserMarkItem> results = new List<DBUserMarkItem>();
+                    for (int i = 0; i < mCacheResults.Count; i++)
+                    {
+                        if (mCacheResults[i].SampleNumber >= t1 && mCacheResults[i].SampleNumber <= t2)
+                            results.Add(mCacheResults[i]);
+                    }
+                    return results;
+                }
+
+                // No cache possible, retrieve into a new list, so a list handed out earlier
+                // keeps its marks.
+                List<DBUserMarkItem> fetched = new List<DBUserMarkItem>();
 
                 SqlCeConnection cn = null;
                 try
@@ -69,7 +71,7 @@ namespace Base
                     SqlCeDataReader rdr = cmd.ExecuteReader();
                     while (rdr.Read())
                     {
-                        mCacheResults.Add(
+                        fetched.Add(
                                 new DBUserMarkItem((long)rdr[0]));
                     }
                 }
@@ -77,15 +79,16 @@ namespace Base
                 {
                     throw new DBException(e);
                 }
+
+                // The list and the bounds are recorded only after the fetch completes, so a failed
+                // query leaves the previous cache as it was.
+                mCacheResults = fetched;
+                mCacheT1 = t1;
+                mCacheT2 = t2;
+                mCacheDataset = dataset;
+
+                return mCacheResults;
             }
-
-            // The bounds are recorded only after the fetch completes, so a failed query leaves the
-            // previous bounds in place.
-            mCacheT1 = t1;
-            mCacheT2 = t2;
-            mCacheDataset = dataset;
-
-            return mCacheResults;
         }
 
         public override void Add(DBUserMarkItem inNewItem)

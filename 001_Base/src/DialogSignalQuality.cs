@@ -105,13 +105,12 @@ namespace Base {
                         ((RadialGauge)ultraGaugeBaseline.Gauges[0]).Scales[0].Markers[0].Value =
                             0.5 * value + 0.5 * Utilities.Utilities.Clamp(mSqProcessor.NoiseBaseline(SelectedChannel) * 1e6, 0, 40);
 
-                        // Halves the line score, then averages it with the shown value: shown 2
-                        // and score 4 give 0.5*2 + 0.5*2 = 2. The immediate path uses the score
-                        // unhalved.
+                        // Moves halfway toward the line score, as the immediate path shows it:
+                        // shown 2 and score 4 give 3.
                         value = Convert.ToDouble(
                             ((RadialGauge)ultraGaugeLineNoise.Gauges[0]).Scales[0].Markers[0].Value);
                         ((RadialGauge)ultraGaugeLineNoise.Gauges[0]).Scales[0].Markers[0].Value =
-                            0.5 * value + 0.5 * mSqProcessor.LineScore(SelectedChannel) / 2;
+                            0.5 * value + 0.5 * mSqProcessor.LineScore(SelectedChannel);
 
                         if (mSqProcessor.ClippingScore(SelectedChannel) >
                             SignalQualityProcessing.ClippingThreshold)

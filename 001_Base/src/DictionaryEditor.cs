@@ -52,7 +52,7 @@ namespace Base
         /// <param name="provider">An IServiceProvider that this editor can use to obtain services.</param>
         /// <param name="value">The object to edit.</param>
         /// <returns>
-        /// The new value of the object, or null if the dialog was not confirmed.
+        /// The new value of the object, or the unchanged value if the dialog was not confirmed.
         /// </returns>
         public override Object EditValue(ITypeDescriptorContext context, IServiceProvider provider, Object value)
         {
@@ -67,12 +67,12 @@ namespace Base
             // SerializableDictionary<string, string> passes because it derives from it. Any other
             // type throws InvalidCastException.
             DictionaryEditorForm editor = new DictionaryEditorForm((Dictionary<string, string>)value);
-            // Only an OK result returns the form's dictionary; any other result falls through to
-            // null.
+            // Only an OK result returns the form's dictionary; any other result keeps the value
+            // as it was.
             if (editorService.ShowDialog(editor) == DialogResult.OK)
                 return editor.Dictionary;
 
-            return null;
+            return value;
         }
     }
 }

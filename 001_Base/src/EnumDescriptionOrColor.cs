@@ -120,7 +120,7 @@ namespace Base
 		/// Constructs and initializes a new EnumDescriptionOrColor
 		/// </summary>
 		/// <param name="type"></param>
-		public EnumDescriptionOrColor(System.Type type) : base(type.GetType())
+		public EnumDescriptionOrColor(System.Type type) : base(type)
 		{ mType = type; }
 
 		/// <summary>

@@ -19,26 +19,35 @@ namespace Base
 
         public static void WarnLowBattery( WarnCallback callback )
         {
-            ErrorConditionWarning.Nested.instance.mLowBattCallbacks.Add( callback );
+            lock( ErrorConditionWarning.Nested.instance )
+            {
+                ErrorConditionWarning.Nested.instance.mLowBattCallbacks.Add( callback );
 
-            if( !ErrorConditionWarning.Nested.instance.mTimer.Enabled )
-                ErrorConditionWarning.Nested.instance.mTimer.Start();
+                if( !ErrorConditionWarning.Nested.instance.mTimer.Enabled )
+                    ErrorConditionWarning.Nested.instance.mTimer.Start();
+            }
         }
 
         public static void WarnLowSignal( WarnCallback callback )
         {
-            ErrorConditionWarning.Nested.instance.mLowSignalCallbacks.Add( callback );
+            lock( ErrorConditionWarning.Nested.instance )
+            {
+                ErrorConditionWarning.Nested.instance.mLowSignalCallbacks.Add( callback );
 
-            if( !ErrorConditionWarning.Nested.instance.mTimer.Enabled )
-                ErrorConditionWarning.Nested.instance.mTimer.Start();
+                if( !ErrorConditionWarning.Nested.instance.mTimer.Enabled )
+                    ErrorConditionWarning.Nested.instance.mTimer.Start();
+            }
         }
 
         public static void WarnSelfCheck( WarnCallback callback )
         {
-            ErrorConditionWarning.Nested.instance.mSensorSelfCheckCallbacks.Add( callback );
+            lock( ErrorConditionWarning.Nested.instance )
+            {
+                ErrorConditionWarning.Nested.instance.mSensorSelfCheckCallbacks.Add( callback );
 
-            if( !ErrorConditionWarning.Nested.instance.mTimer.Enabled )
-                ErrorConditionWarning.Nested.instance.mTimer.Start();
+                if( !ErrorConditionWarning.Nested.instance.mTimer.Enabled )
+                    ErrorConditionWarning.Nested.instance.mTimer.Start();
+            }
         }
 
         class Nested
@@ -81,12 +90,26 @@ namespace Base
         private void mTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             bool warnedOnce = false;
+            List<WarnCallback> lowBattCallbacks, lowSignalCallbacks, sensorSelfCheckCallbacks;
 
-            foreach (var cb in mLowBattCallbacks)
+            // The lists are taken whole under the lock that the Warn methods hold, so a callback
+            // queued while these are checked waits for the next pass. Stopping here turns the
+            // auto-resetting timer into a single shot, and the next Warn call starts it again.
+            lock( this )
+            {
+                mTimer.Stop();
+                lowBattCallbacks = mLowBattCallbacks;
+                mLowBattCallbacks = new List<WarnCallback>();
+                lowSignalCallbacks = mLowSignalCallbacks;
+                mLowSignalCallbacks = new List<WarnCallback>();
+                sensorSelfCheckCallbacks = mSensorSelfCheckCallbacks;
+                mSensorSelfCheckCallbacks = new List<WarnCallback>();
+            }
+
+            foreach (var cb in lowBattCallbacks)
             {
                 // The first callback that returns true ends the loop, and later callbacks in the
-                // list are never invoked. The list is cleared either way, so each registration is
-                // checked only once.
+                // list are never invoked. Each registration is checked only once.
                 if (cb())
                 {
                     Sysout.Get().DisplayUserMessage(EMessageSeverity.eWarning, "Trigno Sensor has low battery");
@@ -95,9 +118,7 @@ namespace Base
                 }
             }
 
-            mLowBattCallbacks.Clear();
-
-            foreach (var cb in mLowSignalCallbacks)
+            foreach (var cb in lowSignalCallbacks)
             {
                 if (cb())
                 {
@@ -107,9 +128,7 @@ namespace Base
                 }
             }
 
-            mLowSignalCallbacks.Clear();
-
-            foreach( var cb in mSensorSelfCheckCallbacks )
+            foreach( var cb in sensorSelfCheckCallbacks )
             {
                 if( cb() )
                 {
@@ -118,8 +137,6 @@ namespace Base
                     break;
                 }
             }
-
-            mSensorSelfCheckCallbacks.Clear();
 
             // Only one sound plays per pass, however many categories warned.
             if ( mAudibleWarnings && warnedOnce )
@@ -134,10 +151,6 @@ namespace Base
                     System.Media.SystemSounds.Beep.Play();
                 }
             }
-
-            // Stopping here turns the auto-resetting timer into a single shot, and the next Warn
-            // call starts it again.
-            mTimer.Stop();
         }
     }
 }

@@ -132,10 +132,10 @@ namespace Base
 			if (value is string && destinationType == typeof(Int64))
 				return FindKeyByValue((string)value);
 
-			// Key to string: the dictionary indexer throws KeyNotFoundException for a key that is
-			// not in the collection.
+			// Key to string: a key that is unset or not in the collection shows as an empty name.
+			string name;
 			if (value is Int64 && destinationType == typeof(string))
-				return KeyValuePairs[(Int64)value];
+				return KeyValuePairs.TryGetValue((Int64)value, out name) ? name : "";
 
 			return base.ConvertTo(context, culture, value, destinationType);
 		}/*ConvertTo*/
@@ -157,9 +157,10 @@ namespace Base
 			if (value is string)
 				return FindKeyByValue((string)value);
 
-			// An unknown key throws KeyNotFoundException, as in ConvertTo.
+			// An unknown key gives an empty name, as in ConvertTo.
+			string name;
 			if (value is Int64)
-				return KeyValuePairs[(Int64)value];
+				return KeyValuePairs.TryGetValue((Int64)value, out name) ? name : "";
 
 			return base.ConvertFrom(context, culture, value);
 		}/*ConvertFrom*/

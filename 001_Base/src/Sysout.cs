@@ -42,7 +42,7 @@ namespace Base
 		public static int gBufferPosition = 0;
 
 		// Our flashing controls:
-		private delegate void FlashControlCallback(System.Windows.Forms.Control inControl);
+		private delegate void FlashControlCallback(System.Windows.Forms.Control inControl, System.Drawing.Color inFlashColor);
 
         // Our class containing info that we need to flash and un-flash our controls:
         public class FlashControlData
@@ -220,10 +220,13 @@ namespace Base
 			}
 
 			// add it to our buffer:
-			gSysoutBuffer[gBufferPosition] = FullMessage;
-			// Wraps at 500, so slot 499 is followed by slot 0 and the oldest message is
-			// overwritten.
-			gBufferPosition = (gBufferPosition + 1) % kNumSysoutLines;
+			lock (sysoutLock)
+			{
+				gSysoutBuffer[gBufferPosition] = FullMessage;
+				// Wraps at 500, so slot 499 is followed by slot 0 and the oldest message is
+				// overwritten.
+				gBufferPosition = (gBufferPosition + 1) % kNumSysoutLines;
+			}
 
 			// Toast the message.
 			if (DoFlash && MessageBar != null)
@@ -309,11 +312,11 @@ namespace Base
             // Flash some control for 2 seconds:
 			if (MF != null && MF.InvokeRequired)
 			{
-			    // The marshalled call goes through the one-argument overload, so calls from other
-			    // threads flash Gold. Invoke blocks until the UI thread has run it.
+			    // The marshalled call keeps the requested colour. Invoke blocks until the UI thread
+			    // has run it.
 			    FlashControlCallback d = new FlashControlCallback(FlashControl);
 				// Handle any requests to modify UI elements from the main thread:
-				object[] parms = new object[] { inControl };
+				object[] parms = new object[] { inControl, inFlashColor };
 				// Marshal the call to the UI thread...
 				MF.Invoke(d, parms);
 

@@ -280,6 +280,8 @@ namespace CommandManagement
 		public override void InstanceAdded(object item, Command cmd) 
 		{
 			MenuItem	menuItem = (MenuItem)item;
+			// Removing before adding keeps one handler when the same item is added again.
+			menuItem.Click -= new EventHandler(menuItem_Click);
 			menuItem.Click += new EventHandler(menuItem_Click);
 
 			base.InstanceAdded(item, cmd);
@@ -299,9 +301,11 @@ namespace CommandManagement
 
 		void menuItem_Click(object sender, EventArgs e) 
 		{
-			// Maps the clicked item back through the table filled in InstanceAdded.
+			// Maps the clicked item back through the table filled in InstanceAdded; an item
+			// removed from its command keeps this handler but no longer runs the command.
 			Command cmd = GetCommandForControl(sender);
-			cmd.Execute( sender );
+			if (cmd != null)
+				cmd.Execute( sender );
 		}
 		#endregion
 	}
@@ -312,6 +316,8 @@ namespace CommandManagement
 		public override void InstanceAdded(object item, Command cmd) 
 		{
 			ToolStripMenuItem	menuItem = (ToolStripMenuItem)item;
+			// Removing before adding keeps one handler when the same item is added again.
+			menuItem.Click -= new EventHandler(ToolStripMenuItem_Click);
 			menuItem.Click += new EventHandler(ToolStripMenuItem_Click);
 
 			base.InstanceAdded(item, cmd);
@@ -332,7 +338,8 @@ namespace CommandManagement
 		void ToolStripMenuItem_Click(object sender, EventArgs e) 
 		{
 			Command cmd = GetCommandForControl(sender);
-			cmd.Execute( sender );
+			if (cmd != null)
+				cmd.Execute( sender );
 		}
 		#endregion
 	}
@@ -371,8 +378,10 @@ namespace CommandManagement
 		void toolbar_ButtonClick(object sender, ToolBarButtonClickEventArgs args) 
 		{
 			// The button finds the command, but the command receives the toolbar as its control.
+			// The handler is shared by the toolbar's buttons, so a button of no command does nothing.
 			Command cmd = GetCommandForControl( args.Button );
-			cmd.Execute( sender );
+			if (cmd != null)
+				cmd.Execute( sender );
 		}
 		#endregion
 	}
@@ -410,7 +419,8 @@ namespace CommandManagement
 		{
 			ToolStripButton	tbar		= (ToolStripButton)sender;
 			Command cmd = GetCommandForControl( tbar );
-			cmd.Execute( sender );
+			if (cmd != null)
+				cmd.Execute( sender );
 		}
 		#endregion
 	}
@@ -446,7 +456,8 @@ namespace CommandManagement
 		{
 			Button	but		= (Button)sender;
 			Command cmd = GetCommandForControl( but );
-			cmd.Execute( sender );
+			if (cmd != null)
+				cmd.Execute( sender );
 		}
 		#endregion
 	}
@@ -482,7 +493,8 @@ namespace CommandManagement
 		{
 			Base.SmallButton but	 = (Base.SmallButton)sender;
 			Command cmd = GetCommandForControl( but );
-			cmd.Execute( sender );
+			if (cmd != null)
+				cmd.Execute( sender );
 		}
 		#endregion
 	}
