@@ -54,6 +54,7 @@ namespace Base
                 BasePath = (string)reader[3];
                 DateCreated = (DateTime)reader[4];
                 DateModified = (DateTime)reader[5];
+                reader.Close();
 
                 LoadProperties(sc, "EWDatasetProp", "EWDatasetID");
             }
@@ -162,6 +163,7 @@ namespace Base
 
                 DateCreated = (DateTime)reader[0];
                 DateModified = (DateTime)reader[1];
+                reader.Close();
 
                 // Runs last, once Key holds the final ID the property rows refer to.
                 CommitPropertyModifications(sc, "EWDatasetProp", "EWDatasetID");
@@ -193,6 +195,7 @@ namespace Base
                 {
                     retval.Add(new DBFileMapping((long)reader[0]));
                 }
+                reader.Close();
             }
             catch (SqlCeException sqe)
             {

@@ -30,6 +30,7 @@ namespace Base
                     {
                         retval.Add(new DBDataset((long)reader[0]));
                     }
+                    reader.Close();
                 }
                 catch (SqlCeException sqe)
                 {

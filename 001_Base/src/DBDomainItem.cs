@@ -34,13 +34,16 @@ namespace Base
                 // Columns are read by position in SELECT order. A NULL in any column would fail
                 // its cast.
                 SqlCeDataReader reader = cmd.ExecuteReader();
-                reader.Read();
+                // A key with no row, e.g. after the domain was deleted, is a database error.
+                if (!reader.Read())
+                    throw new DBException();
 
                 Name = (string)reader[0];
                 Description = (string)reader[1];
                 PhysicalLocation = (string)reader[2];
                 DateCreated = (DateTime)reader[3];
                 DateModified = (DateTime)reader[4];
+                reader.Close();
 
                 LoadProperties(sc, "EWDomainProp", "EWDomainID");
             }

@@ -54,6 +54,7 @@ namespace Base
                 FullFilePath = (string)reader[5];
                 DateCreated = (DateTime)reader[6];
                 DateModified = (DateTime)reader[7];
+                reader.Close();
             }
             catch (SqlCeException sqe)
             {
@@ -171,6 +172,7 @@ namespace Base
 
                 DateCreated = (DateTime)reader[0];
                 DateModified = (DateTime)reader[1];
+                reader.Close();
             }
             catch (SqlCeException sqe)
             {

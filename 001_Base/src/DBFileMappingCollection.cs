@@ -77,6 +77,7 @@ namespace Base
                     {
                         results.Add(new DBFileMapping((long)reader[0]));
                     }
+                    reader.Close();
                 }
                 catch (SqlCeException ex)
                 {

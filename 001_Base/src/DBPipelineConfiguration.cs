@@ -54,6 +54,7 @@ namespace Base
                 Project = (long)rdr[4];
                 DateCreated = (DateTime)rdr[5];
                 DateModified = (DateTime)rdr[6];
+                rdr.Close();
             }
             catch (SqlCeException ex)
             {
@@ -100,6 +101,7 @@ namespace Base
                         rdr.Read();
  
                         mPipelineConfigurationData = (string)rdr[0];
+                        rdr.Close();
                     }
                     catch (SqlCeException ex)
                     {
@@ -207,6 +209,7 @@ namespace Base
  
                 DateCreated = (DateTime)rdr[0];
                 DateModified = (DateTime)rdr[1];
+                rdr.Close();
             }
             catch (SqlCeException ex)
             {

@@ -50,6 +50,7 @@ namespace Base
                 OwnerUser = (long) reader[2];
                 DateCreated = (DateTime) reader[3];
                 DateModified = (DateTime) reader[4];
+                reader.Close();
 
                 // Extra properties come from EWProjectProp rows keyed by EWProjectID.
                 LoadProperties(conn, "EWProjectProp", "EWProjectID");
@@ -132,6 +133,7 @@ namespace Base
                 reader.Read();
                 DateCreated = (DateTime)reader[0];
                 DateModified = (DateTime)reader[1];
+                reader.Close();
 
                 // This runs after mKey is set, so the property rows of a new project are written
                 // under its new ID.

@@ -36,6 +36,7 @@ namespace Base
                     {
                         results.Add(new DBRepRun((long)reader[0]));
                     }
+                    reader.Close();
                 }
                 catch (SqlCeException ex)
                 {

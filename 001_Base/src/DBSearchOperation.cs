@@ -43,6 +43,7 @@ namespace Base
                 {
                     results.Add(new DBSearchResult((long)reader[0], mCol.TableName));
                 }
+                reader.Close();
             }
             catch (SqlCeException ex)
             {

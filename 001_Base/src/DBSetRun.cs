@@ -102,6 +102,7 @@ namespace Base {
                 FinalStatus = (ECompletionCode)reader[4];
                 DateCreated = (DateTime)reader[5];
                 DateModified = (DateTime)reader[6];
+                reader.Close();
                 LoadProperties(conn, "EWSetRunProp", "EWSetRunID");
             }
             catch (SqlCeException ex) { throw new DBException(ex); }

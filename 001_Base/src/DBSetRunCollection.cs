@@ -24,6 +24,7 @@ namespace Base {
                     while (reader.Read()) {
                         found.Add(new DBSetRun((long)reader[0]));
                     }
+                    reader.Close();
                 }
                 catch (SqlCeException ex) { throw new DBException(ex); }
             }

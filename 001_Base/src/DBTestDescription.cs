@@ -247,6 +247,7 @@ namespace Base
                     // one further query.
                     ret.Add(new DBTestDescriptionConfig((long)r[0]));
                 }
+                r.Close();
             }
             catch (SqlCeException e)
             {

@@ -25,6 +25,7 @@ namespace Base
                     {
                         tRetV.Add(new DBTestRun((long)rdr[0]));
                     }
+                    rdr.Close();
                 }
                 catch (SqlCeException ex)
                 {

@@ -135,6 +135,9 @@ namespace Base
 			// Uses the same band as the logo, right-aligned, so the logo and the page number share
 			// one line.
 			e.Graphics.DrawString(pageNumText, font, Brushes.Black, (RectangleF)new Rectangle(e.MarginBounds.Left, e.MarginBounds.Bottom + PrintUtility.kPadding, e.MarginBounds.Width, height), stringFormat);
+			image.Dispose();
+			font.Dispose();
+			stringFormat.Dispose();
 		}
 	}
 
@@ -257,6 +260,9 @@ namespace Base
 				item.Printed = true;
 				height += rowHeight + PrintUtility.kPadding;
 			}
+			smallFont.Dispose();
+			largeFont.Dispose();
+			stringFormat.Dispose();
 			return height + PrintUtility.kPadding * 2;
 		}
 

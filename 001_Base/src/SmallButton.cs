@@ -56,11 +56,15 @@ namespace Base
 			
 			// Draw the shade over it if we're not enabled...
 			if (!Enabled)
-				g.FillRectangle(new SolidBrush(Color.FromArgb(80, Color.DarkGray)), r);
+				using (Brush shade = new SolidBrush(Color.FromArgb(80, Color.DarkGray)))
+					g.FillRectangle(shade, r);
 
 			// If we are inside, just shade it a little lighter...
 			if (MouseInside && Enabled)
 				g.FillRectangle(FillColor, r);
+
+			BorderColor.Dispose();
+			FillColor.Dispose();
 		}/*OnPaint*/
 
 		/// <summary>

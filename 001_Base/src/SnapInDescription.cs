@@ -72,8 +72,10 @@ namespace Base
 			{
 				if (mSmallIcon != null)
 					return mSmallIcon; 
-				else
+				else if (Icon != null)
 					return new Bitmap(Icon, new Size(32, 32));
+				else
+					return null;
 			} 
 			set 
 			{ 

@@ -80,16 +80,17 @@ namespace Base
 			base.Do();
 
 			
-			// base.Do runs before this try block. Only DBException is swallowed; any other
+			// base.Do runs before this try block. A DBException is told to the user; any other
 			// exception from Delete reaches the caller.
 			try
 			{
 				// Now remove the system from our collection:
 				DB.Get().SystemCollection.Delete(mVictimSystemItem);
 			}
-			catch (DBException)
+			catch (DBException ex)
 			{
-				// Deletion failures are ignored.
+				// The system stays; the user is told so.
+				Sysout.Get().DisplayUserMessage(EMessageSeverity.eError, "The system could not be deleted: " + ex.Message);
 			}/*catch*/
 		}/*Do*/
 	}/*SystemCmdDeleteSystem*/

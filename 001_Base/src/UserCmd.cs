@@ -81,16 +81,16 @@ namespace Base
 			// Call base class to log command:
 			base.Do();
 
-			// Only DBException is swallowed, so a failed delete gives no feedback; other
-			// exceptions propagate.
+			// A DBException is told to the user; other exceptions propagate.
 			try
 			{
 				// Now remove the victim user from our collection:
 				DB.Get().UserCollection.Delete(mVictimUserItem);
 			}
-			catch (DBException)
+			catch (DBException ex)
 			{
-				// Deletion failures are ignored.
+				// The user stays; the user at the keyboard is told so.
+				Sysout.Get().DisplayUserMessage(EMessageSeverity.eError, "The user could not be deleted: " + ex.Message);
 			}/*catch*/
 		}/*Do*/
 	}/*UserCmdDeleteUser*/
