@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using GalmeRa;
@@ -42,6 +43,7 @@ namespace Tests
 				s.Click("link_downgradeBaseFirmware_LinkClicked");
 				Assert.True(s.WaitFor(() => s.OnUi(() => status.StatusText) == "Update Complete", 90), s.OnUi(() => status.StatusText));
 				Assert.Contains("MA2909-BE1503-DS0801-US2004-DA0900", s.Messages[0]);
+				Assert.Equal("MA2909-BE1503-DS0801-US2004-DA0900", s.OnUi(() => s.Field<Label>("lbl_currentBaseFirmware").Text));
 			}
 			Assert.Contains("USB CONTROLLER v2004", Chip(state, "dev0/usb.bin"));
 			Assert.Contains("MASTER v2909", Chip(state, "dev0/master.bin"));
@@ -67,6 +69,9 @@ namespace Tests
 				UpdateStatus status = s.Field<UpdateStatus>("downgradeStatus");
 				s.Click("link_downgradeBaseFirmware_LinkClicked");
 				Assert.True(s.WaitFor(() => s.OnUi(() => status.StatusText) == "Error: Error writing to USB.", 30), s.OnUi(() => status.StatusText));
+				// Nothing was flashed: the version stays and the link is offered again.
+				Assert.True(s.WaitFor(() => s.OnUi(() => s.Field<LinkLabel>("link_downgradeBaseFirmware").Enabled), 10));
+				Assert.Equal(Current, s.OnUi(() => s.Field<Label>("lbl_currentBaseFirmware").Text));
 			}
 			Assert.False(Directory.Exists(Path.Combine(state, "dev0")) || Directory.Exists(Path.Combine(state, "dev1")));
 			using (var s = Start(state, "hub_y\nbase_sim1\n"))
@@ -80,11 +85,27 @@ namespace Tests
 		}
 
 		[Fact]
+		public void CancelledDowngradeLeavesTheBaseAsItWas()
+		{
+			string state = SimulatedBaseState.Fresh();
+			using (var s = new FormSession(() => new Downgrade(0, false, Current)))
+			{
+				s.Answer = DialogResult.Cancel;
+				s.Click("link_downgradeBaseFirmware_LinkClicked");
+				Assert.True(s.WaitFor(() => s.OnUi(() => s.Field<UpdateStatus>("downgradeStatus").StatusText) == "Downgrade Aborted", 10));
+				Assert.Equal(Current, s.OnUi(() => s.Field<Label>("lbl_currentBaseFirmware").Text));
+				Assert.True(s.OnUi(() => s.Field<LinkLabel>("link_downgradeBaseFirmware").Enabled));
+			}
+			Assert.Null(Chip(state, "dev0/master.bin"));
+		}
+
+		[Fact]
 		public void DowngradeSensorPairsAndSendsTheClassicImage()
 		{
 			string state = SimulatedBaseState.Fresh();
 			File.WriteAllText(Path.Combine(state, "sensor.txt"), "010203 3100 1");
-			using (var s = new FormSession(() => new Downgrade(0, false, Current)))
+			// The base already runs the chosen release, so its link stays off whatever the sensor shows.
+			using (var s = new FormSession(() => new Downgrade(0, false, "MA2909-BE1503-DS0801-US2004-DA0900")))
 			{
 				UpdateStatus status = s.Field<UpdateStatus>("downgradeStatus");
 				s.Click("lbl_downgradeSensorFirmware_LinkClicked");
@@ -92,15 +113,18 @@ namespace Tests
 				Assert.Contains("SID-66051 Firmware 31-00 Type 1.", s.Messages[0]);
 				Assert.Contains("Downgrade to v30-16?", s.Messages[0]);
 				Assert.True(s.WaitFor(() => s.OnUi(() => s.Field<Label>("lbl_currentSensorFirmware").Text) == "SID-66051 Firmware 30-16 Type 1.", 10));
+				Assert.False(s.OnUi(() => s.Field<LinkLabel>("link_downgradeBaseFirmware").Enabled));
 			}
 			Assert.Contains("SENSOR v3016", Chip(state, "sensor.bin"));
 		}
 
-		[Fact]
-		public void SensorWithoutAnOlderImageGetsNoDowngrade()
+		[Theory]
+		[InlineData("000042 2500 11")]
+		[InlineData("010203 3010 1")]
+		public void SensorWithoutAnOlderImageGetsNoDowngrade(string sensor)
 		{
 			string state = SimulatedBaseState.Fresh();
-			File.WriteAllText(Path.Combine(state, "sensor.txt"), "000042 2500 11");
+			File.WriteAllText(Path.Combine(state, "sensor.txt"), sensor);
 			using (var s = new FormSession(() => new Downgrade(0, false, Current)))
 			{
 				s.Click("lbl_downgradeSensorFirmware_LinkClicked");
@@ -109,6 +133,25 @@ namespace Tests
 				Assert.Equal("No downgrade available", s.OnUi(() => s.Field<UpdateStatus>("downgradeStatus").StatusText));
 			}
 			Assert.Null(Chip(state, "sensor.bin"));
+		}
+	}
+
+	public class SensorWaitTests
+	{
+		[Fact]
+		public void AbortEndsTheWaitForASensorThatDoesNotAnswer()
+		{
+			string state = SimulatedBaseState.Fresh();
+			using (var s = new FormSession(() => new Downgrade(0, false, "MA2903-BE1500-DS0801-US2001-DA0900")))
+			{
+				s.Click("lbl_downgradeSensorFirmware_LinkClicked");
+				WaitDlg wait = null;
+				Assert.True(s.WaitFor(() => (wait = s.OnUi(() => Application.OpenForms.OfType<WaitDlg>().FirstOrDefault(f => f.Visible && !f.InvokeRequired))) != null, 10), "no wait dialog");
+				s.OnUi(() => { ((Button)wait.Controls[1]).PerformClick(); return 0; });
+				Assert.True(s.WaitFor(() => { lock (s.Messages) return s.Messages.Count > 0; }, 10), "no message");
+				Assert.Contains("No sensor firmware downgrade is available", s.Messages[0]);
+			}
+			Assert.False(File.Exists(Path.Combine(state, "sensor.bin")));
 		}
 	}
 

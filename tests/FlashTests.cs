@@ -42,6 +42,38 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SensorToolsFlashCallsReportTheBasesAnswer()
+		{
+			SimulatedBaseState.Fresh();
+			SLUSBXpressDLL.SI_Open(0, ref SLUSBXpressDLL.hUSBDevice);
+			var comms = new TrignoComms();
+			var segment = new byte[32];
+			segment[1] = 5;
+			Assert.True(comms.EraseFlash());
+			Assert.True(comms.WriteFlash(0, segment));
+			var back = new byte[32];
+			Assert.True(comms.ReadFlash(0, back));
+			SLUSBXpressDLL.SI_Close(SLUSBXpressDLL.hUSBDevice);
+			Assert.Equal(segment, back);
+		}
+
+		[Fact]
+		public void RetriedCommandSendsItsPayloadUnchanged()
+		{
+			string state = SimulatedBaseState.Fresh();
+			var comms = new BaseComms(0);
+			Assert.True(comms.Open());
+			// An unread status reply comes first and is taken for a wrong answer, so the write is sent again.
+			comms.SendCommand(0xCE, 0, null);
+			var segment = new byte[32];
+			segment[0] = 3;
+			segment[1] = 8;
+			Assert.True(comms.WriteFlash(0, segment));
+			comms.Close();
+			Assert.Equal(segment, File.ReadAllBytes(Path.Combine(state, "dev0", "flash.bin")).Take(32).ToArray());
+		}
+
+		[Fact]
 		public void EveryCallSaysWhenThereIsNoBase()
 		{
 			string state = SimulatedBaseState.Fresh();

@@ -166,6 +166,8 @@ namespace GalmeRa
                 if (type != 0xf1)
                     return false;
             }
+            else
+                return false;
             return true;
         }
 
@@ -185,6 +187,8 @@ namespace GalmeRa
                 if (type != 0xf5)
                     return false;
             }
+            else
+                return false;
             return true;
         }
 
@@ -204,6 +208,8 @@ namespace GalmeRa
                 if (type != 0xf7)
                     return false;
             }
+            else
+                return false;
             return true;
         }
 
@@ -223,6 +229,8 @@ namespace GalmeRa
                 if (type != 0xed)
                     return false;
             }
+            else
+                return false;
             return true;
         }
 
@@ -242,6 +250,8 @@ namespace GalmeRa
                 if (type != 0xef)
                     return false;
             }
+            else
+                return false;
             return true;
         }
 
@@ -320,8 +330,10 @@ namespace GalmeRa
                 if (needToClose) Close();
                 return false;
             }
-            // A failed read, or a reply of type 0xff, 0x16 or 0x07, counts as lost sync.
-            if (!ReadFrame(out type, out nr, data) ||
+            // A failed read, or a reply of type 0xff, 0x16 or 0x07, counts as lost sync. The reply
+            // is read apart from the payload, so a retry sends the payload unchanged.
+            byte[] reply = new byte[data.Length];
+            if (!ReadFrame(out type, out nr, reply) ||
                  type == 0xff ||
                  type == 0x16 ||
                  type == 0x07)
@@ -332,6 +344,7 @@ namespace GalmeRa
                 {
                     MessageBox.Show("Unable to synchronize USB communication.  Please power cycle the base and refresh devices.",
                         "Trigno Communication Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    if (needToClose) Close();
                     return false;
                 }
 
@@ -404,6 +417,7 @@ namespace GalmeRa
                 {
                     MessageBox.Show("Unable to synchronize USB communication.  Please power cycle the base and refresh devices.",
                         "Trigno Communication Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    if (needToClose) Close();
                     return false;
                 }
 
@@ -422,6 +436,7 @@ namespace GalmeRa
             if (retries > 0)
                 Sysout.Get().DisplayUserMessage(EMessageSeverity.eError, "...success!");
 
+            Array.Copy(reply, data, nr);
             if (needToClose) Close();
             return true;
         }

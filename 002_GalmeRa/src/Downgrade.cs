@@ -94,58 +94,74 @@ namespace GalmeRa
 
                     // Flashing runs off the UI thread. Its status and errors are written to
                     // downgradeStatus.
+                    string version = downVersionBase;
                     new Thread(new ThreadStart(() =>
                     {
-                        try
+                        // One conversation with the base at a time: the driver's handle and status are
+                        // shared with the sensor check.
+                        lock (tc)
                         {
-                            SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Open(TrignoDeviceIdx, ref SLUSBXpressDLL.hUSBDevice);
                             try
                             {
-                                // The USB controller is flashed first. Its handle is then closed
-                                // and reopened after a one-second pause before the other chips are
-                                // flashed.
-                                UpdateMethods.Firmware_Upgrade_USB_Controller(downgradeStatus, usbCode, true);
-                                SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Close(SLUSBXpressDLL.hUSBDevice);
-                                SLUSBXpressDLL.hUSBDevice = 0;
-                                Thread.Sleep(1000);
                                 SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Open(TrignoDeviceIdx, ref SLUSBXpressDLL.hUSBDevice);
+                                try
+                                {
+                                    // The USB controller is flashed first. Its handle is then closed
+                                    // and reopened after a one-second pause before the other chips are
+                                    // flashed.
+                                    UpdateMethods.Firmware_Upgrade_USB_Controller(downgradeStatus, usbCode, true);
+                                    SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Close(SLUSBXpressDLL.hUSBDevice);
+                                    SLUSBXpressDLL.hUSBDevice = 0;
+                                    Thread.Sleep(1000);
+                                    SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Open(TrignoDeviceIdx, ref SLUSBXpressDLL.hUSBDevice);
+                                    tc.ResetAndFlush();
+                                }
+                                catch (Exception)
+                                {
+                                    // If the USB flash throws, the handle is reopened without the
+                                    // pause and flashing continues with the master image.
+                                    SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Close(SLUSBXpressDLL.hUSBDevice);
+                                    SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Open(TrignoDeviceIdx, ref SLUSBXpressDLL.hUSBDevice);
+                                    tc.ResetAndFlush();
+                                }
+
+                                UpdateMethods.Check_TMS470_Code_File_Validity(masterCode);
+                                UpdateMethods.Firmware_Upgrade_TMS470(downgradeStatus, "Master", masterCode, true);
                                 tc.ResetAndFlush();
-                            }
-                            catch (Exception)
-                            {
-                                // If the USB flash throws, the handle is reopened without the
-                                // pause and flashing continues with the master image.
+
+                                UpdateMethods.Check_Beacon_Code_File_Validity(beaconCode);
+                                UpdateMethods.Firmware_Upgrade_Beacon(downgradeStatus, beaconCode, true);
+                                tc.ResetAndFlush();
+
+                                // The DAC controller image is written only when the base is not
+                                // digital.
+                                if (digBase == false)
+                                {
+                                    UpdateMethods.Check_TMS470_Code_File_Validity(dacCode);
+                                    UpdateMethods.Firmware_Upgrade_TMS470(downgradeStatus, "DAC Controller", dacCode, true);
+                                    tc.ResetAndFlush();
+                                }
+
                                 SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Close(SLUSBXpressDLL.hUSBDevice);
-                                SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Open(TrignoDeviceIdx, ref SLUSBXpressDLL.hUSBDevice);
-                                tc.ResetAndFlush();
+
+                                // Only a completed flash shows the new version, and the base is not
+                                // offered the downgrade again.
+                                baseDowngradeAvailable = false;
+                                this.Invoke((MethodInvoker)(() => lbl_currentBaseFirmware.Text = version));
+                                downgradeStatus.ShowSpinner = false;
+                                downgradeStatus.StatusText = "Update Complete";
                             }
-
-                            UpdateMethods.Check_TMS470_Code_File_Validity(masterCode);
-                            UpdateMethods.Firmware_Upgrade_TMS470(downgradeStatus, "Master", masterCode, true);
-                            tc.ResetAndFlush();
-
-                            UpdateMethods.Check_Beacon_Code_File_Validity(beaconCode);
-                            UpdateMethods.Firmware_Upgrade_Beacon(downgradeStatus, beaconCode, true);
-                            tc.ResetAndFlush();
-
-                            // The DAC controller image is written only when the base is not
-                            // digital.
-                            if (digBase == false)
+                            catch (Exception ex)
                             {
-                                UpdateMethods.Check_TMS470_Code_File_Validity(dacCode);
-                                UpdateMethods.Firmware_Upgrade_TMS470(downgradeStatus, "DAC Controller", dacCode, true);
-                                tc.ResetAndFlush();
+                                downgradeStatus.ShowWarning = true;
+                                downgradeStatus.StatusText = "Error: " + ex.Message;
+                                // Nothing was downgraded, so the link is offered again.
+                                this.Invoke((MethodInvoker)(() =>
+                                {
+                                    link_downgradeBaseFirmware.Text = "Downgrade Base";
+                                    link_downgradeBaseFirmware.Enabled = true;
+                                }));
                             }
-
-                            SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Close(SLUSBXpressDLL.hUSBDevice);
-
-                            downgradeStatus.ShowSpinner = false;
-                            downgradeStatus.StatusText = "Update Complete";
-                        }
-                        catch (Exception ex)
-                        {
-                            downgradeStatus.ShowWarning = true;
-                            downgradeStatus.StatusText = "Error: " + ex.Message;
                         }
                     }
                     )).Start();
@@ -153,10 +169,10 @@ namespace GalmeRa
                 else
                 {
                     downgradeStatus.StatusText = "Downgrade Aborted"; 
+                    return;
                 }
-                // This runs on the UI thread right after the flash thread starts, or after a
-                // cancel, not when flashing ends.
-                lbl_currentBaseFirmware.Text = downVersionBase; 
+                // This runs on the UI thread right after the flash thread starts, not when
+                // flashing ends: the link stays off while the base is flashed.
                 link_downgradeBaseFirmware.Text = "Not Available";
                 link_downgradeBaseFirmware.Enabled = false;
             }
@@ -167,7 +183,7 @@ namespace GalmeRa
 
         /// <summary>
         /// Setting this also enables or disables the base downgrade link. The sensor check writes
-        /// it too.
+        /// only its field, so it leaves the base link as it is.
         /// </summary>
         public bool downgradeAvailable
         {
@@ -190,119 +206,138 @@ namespace GalmeRa
         {
             new Thread(new ThreadStart(() =>
             {
-                try
+                // One conversation with the base at a time, as in the base downgrade.
+                lock (tc)
                 {
-                    // check sensor firmware            
-                    SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Open(TrignoDeviceIdx, ref SLUSBXpressDLL.hUSBDevice);
-                    // The device is opened before pairing and closed only on success. The
-                    // downgrade step below opens it again.
-                    tc.SetFrequencySet(2, 15, 52, 74);
-                    tc.PairSensor(downgradeStatus, 0, out firmware, out sid, out sensorType);
-                    // Labels and status must be updated on the UI thread, so they are marshalled
-                    // here.
-                    this.Invoke((MethodInvoker)(() =>
+                    try
                     {
-                        // Type 14 and above never get a sensor downgrade.
-                        if (sensorType >= 14)
+                        // check sensor firmware            
+                        SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Open(TrignoDeviceIdx, ref SLUSBXpressDLL.hUSBDevice);
+                        // The device is opened before pairing and closed only on success. The
+                        // downgrade step below opens it again.
+                        tc.SetFrequencySet(2, 15, 52, 74);
+                        tc.PairSensor(downgradeStatus, 0, out firmware, out sid, out sensorType);
+                        // Labels and status must be updated on the UI thread, so they are marshalled
+                        // here.
+                        this.Invoke((MethodInvoker)(() =>
                         {
-                            downgradeAvailable = false;
-                        }
-                        else if (sensorType == 11)
-                        {
-                            // The high byte of firmware is the major version and the low byte the
-                            // minor. 0x2508 is the stored "25-08" IMU image, so a sensor at or
-                            // below it is not offered a downgrade.
-                            if (firmware <= 0x2508) downgradeAvailable = false;
+                            // Type 14 and above never get a sensor downgrade.
+                            if (sensorType >= 14)
+                            {
+                                mDowngradeAvailable = false;
+                            }
+                            else if (sensorType == 11)
+                            {
+                                // The high byte of firmware is the major version and the low byte the
+                                // minor. A sensor at or below the chosen IMU image ("25-64" is
+                                // 0x2564) is not offered a downgrade.
+                                if (firmware <= Convert.ToUInt16(imuSensorVersion.Replace("-", ""), 16)) mDowngradeAvailable = false;
+                                else
+                                {
+                                    mDowngradeAvailable = true;
+                                    isIM = true;
+                                }
+                            }
                             else
                             {
-                                downgradeAvailable = true;
-                                isIM = true;
+                                // Types other than 11 are compared with the chosen classic image.
+                                if (firmware <= Convert.ToUInt16(classicSensorVersion.Replace("-", ""), 16)) mDowngradeAvailable = false;
+                                else
+                                {
+                                    mDowngradeAvailable = true;
+                                    isIM = false;
+                                }
                             }
-                        }
-                        else
-                        {
-                            // Types other than 11 are compared with the stored "30-08" classic
-                            // image.
-                            if (firmware <= 0x3008) downgradeAvailable = false;
+                            if (sensorType >= 14)
+                            {
+                                // Each byte is printed in decimal, then parsed as hex and printed as
+                                // hex, so its decimal digits appear as they are. For example, 0x1908
+                                // shows as "25-08" here but as "19-08" in the branch below.
+                                lbl_currentSensorFirmware.Text = string.Format("SID-{0:0000} Firmware {1:x2}-{2:x2} Type {3}.", 
+                                    sid, 
+                                    Int16.Parse((firmware >> 8).ToString(), System.Globalization.NumberStyles.HexNumber), 
+                                    Int16.Parse((firmware & 0xff).ToString(), System.Globalization.NumberStyles.HexNumber), 
+                                    sensorType);
+                            }
                             else
                             {
-                                downgradeAvailable = true;
-                                isIM = false;
+                                lbl_currentSensorFirmware.Text = string.Format("SID-{0:0000} Firmware {1:x2}-{2:x2} Type {3}.", sid, firmware >> 8, firmware & 0xff, sensorType);
                             }
-                        }
-                        if (sensorType >= 14)
-                        {
-                            // Each byte is printed in decimal, then parsed as hex and printed as
-                            // hex, so its decimal digits appear as they are. For example, 0x1908
-                            // shows as "25-08" here but as "19-08" in the branch below.
-                            lbl_currentSensorFirmware.Text = string.Format("SID-{0:0000} Firmware {1:x2}-{2:x2} Type {3}.", 
-                                sid, 
-                                Int16.Parse((firmware >> 8).ToString(), System.Globalization.NumberStyles.HexNumber), 
-                                Int16.Parse((firmware & 0xff).ToString(), System.Globalization.NumberStyles.HexNumber), 
-                                sensorType);
-                        }
-                        else
-                        {
-                            lbl_currentSensorFirmware.Text = string.Format("SID-{0:0000} Firmware {1:x2}-{2:x2} Type {3}.", sid, firmware >> 8, firmware & 0xff, sensorType);
-                        }
-                        if (downgradeAvailable == true)
-                        {
-                            downgradeStatus.StatusText = "";
-                        }
-                        else
-                        {
-                            downgradeStatus.StatusText = "No downgrade available";
-                        }
-                    }));
-                    SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Close(SLUSBXpressDLL.hUSBDevice);
-                }
-                catch (Exception ex)
-                {
-                    this.Invoke((MethodInvoker)(() =>
-                   {
-                       downgradeStatus.ShowWarning = true;
-                       downgradeStatus.StatusText = "Error: " + ex.Message;
-                   }));
-                }
-                // Invoke returns only after the UI delegate has run, so this test sees the pairing
-                // result. If pairing threw, the flag keeps its previous value.
-                if (downgradeAvailable == true)                    
-                {
-                    string fw = "";
-                    SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Open(TrignoDeviceIdx, ref SLUSBXpressDLL.hUSBDevice);
-                    if (sensorType == 11)
-                    { 
-                        if (MessageBox.Show("Current Sensor Info: " + lbl_currentSensorFirmware.Text + "\r\n" + "Downgrade to v" + imuSensorVersion + "?", "Confirm", MessageBoxButtons.OKCancel) == DialogResult.OK)
-                        {
-                            UpdateMethods.Check_Sensor_Code_File_Validity(imuSensCode);
-                            UpdateMethods.Firmware_Upgrade_Sensor(downgradeStatus, imuSensCode, true);
-                            fw = imuSensorVersion;
-                        }
+                            if (downgradeAvailable == true)
+                            {
+                                downgradeStatus.StatusText = "";
+                            }
+                            else
+                            {
+                                downgradeStatus.StatusText = "No downgrade available";
+                            }
+                        }));
+                        SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Close(SLUSBXpressDLL.hUSBDevice);
                     }
+                    catch (Exception ex)
+                    {
+                        this.Invoke((MethodInvoker)(() =>
+                       {
+                           downgradeStatus.ShowWarning = true;
+                           downgradeStatus.StatusText = "Error: " + ex.Message;
+                       }));
+                        // Without a pairing result there is no sensor to offer a downgrade to.
+                        return;
+                    }
+                    // Invoke returns only after the UI delegate has run, so this test sees the pairing
+                    // result.
+                    if (downgradeAvailable == true)                    
+                    {
+                        string fw = "";
+                        SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Open(TrignoDeviceIdx, ref SLUSBXpressDLL.hUSBDevice);
+                        try
+                        {
+                            if (sensorType == 11)
+                            { 
+                                if (MessageBox.Show("Current Sensor Info: " + lbl_currentSensorFirmware.Text + "\r\n" + "Downgrade to v" + imuSensorVersion + "?", "Confirm", MessageBoxButtons.OKCancel) == DialogResult.OK)
+                                {
+                                    UpdateMethods.Check_Sensor_Code_File_Validity(imuSensCode);
+                                    UpdateMethods.Firmware_Upgrade_Sensor(downgradeStatus, imuSensCode, true);
+                                    fw = imuSensorVersion;
+                                }
+                            }
+                            else
+                            {
+                                if (MessageBox.Show("Current Sensor Info: " + lbl_currentSensorFirmware.Text + "\r\n" + "Downgrade to v" + classicSensorVersion + "?", "Confirm", MessageBoxButtons.OKCancel) == DialogResult.OK)
+                                {
+                                    UpdateMethods.Check_Sensor_Code_File_Validity(classicSensCode);
+                                    UpdateMethods.Firmware_Upgrade_Sensor(downgradeStatus, classicSensCode, true);
+                                    fw = classicSensorVersion;
+                                }
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            // A failed check or flash is shown, and the device is closed.
+                            SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Close(SLUSBXpressDLL.hUSBDevice);
+                            this.Invoke((MethodInvoker)(() =>
+                            {
+                                downgradeStatus.ShowWarning = true;
+                                downgradeStatus.StatusText = "Error: " + ex.Message;
+                            }));
+                            return;
+                        }
+                        SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Close(SLUSBXpressDLL.hUSBDevice);
+                        this.Invoke((MethodInvoker)(() =>
+                        {
+                            // If the user cancels the prompt, fw stays empty and the label shows no
+                            // version.
+                            lbl_currentSensorFirmware.Text = string.Format("SID-{0:0000} Firmware {1} Type {2}.", sid, fw, sensorType);
+                        }));
+                    }
+
                     else
                     {
-                        if (MessageBox.Show("Current Sensor Info: " + lbl_currentSensorFirmware.Text + "\r\n" + "Downgrade to v" + classicSensorVersion + "?", "Confirm", MessageBoxButtons.OKCancel) == DialogResult.OK)
-                        {
-                            UpdateMethods.Check_Sensor_Code_File_Validity(classicSensCode);
-                            UpdateMethods.Firmware_Upgrade_Sensor(downgradeStatus, classicSensCode, true);
-                            fw = classicSensorVersion;
-                        }
+                        MessageBox.Show("Current Sensor Info: " + lbl_currentSensorFirmware.Text + "\r\n" + "No sensor firmware downgrade is available.");
                     }
-                    SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Close(SLUSBXpressDLL.hUSBDevice);
-                    this.Invoke((MethodInvoker)(() =>
-                    {
-                        // If the user cancels the prompt, fw stays empty and the label shows no
-                        // version.
-                        lbl_currentSensorFirmware.Text = string.Format("SID-{0:0000} Firmware {1} Type {2}.", sid, fw, sensorType);
-                    }));
+
+
                 }
-
-                else
-                {
-                    MessageBox.Show("Current Sensor Info: " + lbl_currentSensorFirmware.Text + "\r\n" + "No sensor firmware downgrade is available.");
-                }
-
-
             }
             )).Start();  
    

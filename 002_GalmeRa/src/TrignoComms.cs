@@ -159,7 +159,7 @@ namespace GalmeRa
             // both exit paths. SI_SetTimeouts takes no device handle, so it changes every read.
             SLUSBXpressDLL.SI_SetTimeouts(2500, 2500);
             ReadFrame(out type, out nread, rdata);
-            if (nread != 34)
+            if (nread != 1)
             {
                 SLUSBXpressDLL.SI_SetTimeouts(1000, 1000);
                 return false;
@@ -209,7 +209,7 @@ namespace GalmeRa
             if (nread != 34)
                 return false;
             ReadFrame(out type, out nread, data);
-            if (nread != 34)
+            if (nread != 1)
                 return false;
 
             if (type == 0x5f && nread == 1 && data[0] == 0)
@@ -227,25 +227,30 @@ namespace GalmeRa
             int count = 0;
             int got = 0;
             int need = 2;
-            // This blocks until both header bytes arrive. A read that returns no bytes is simply
-            // repeated, so the method only returns once the base sends something.
+            // This waits until both header bytes arrive. A read that times out before any byte of a
+            // frame returns type 0 and n 0, so a caller waiting for a sensor can check for an abort.
             while (got < need)
             {
                 SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Read(SLUSBXpressDLL.hUSBDevice, ref hdr[got], 2 - got, ref count, 0);
+                if (count == 0 && got == 0)
+                    return;
                 got += count;
             }
             type = (int)hdr[0];
             n = (int)hdr[1];
-            // read the message body
+            // read the message body: exactly its n bytes, so the frames after it stay unread; a
+            // body longer than buf is read whole and cut to fit
             if (n > 0)
             {
+                byte[] body = new byte[n];
                 got = 0;
                 need = n;
                 while (got < need)
                 {
-                    SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Read(SLUSBXpressDLL.hUSBDevice, ref buf[got], buf.Length - got, ref count, 0);
+                    SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Read(SLUSBXpressDLL.hUSBDevice, ref body[got], need - got, ref count, 0);
                     got += count;
                 }
+                Array.Copy(body, buf, Math.Min(n, buf.Length));
             }
         }
 
@@ -275,8 +280,9 @@ namespace GalmeRa
                 if (got > 0)
                 {
                     nr += got;
-                    if (nr == 2)
-                        nr = buf[2];
+                    // Once the header is in, the frame's length byte tells how much is still due.
+                    if (nr >= 2)
+                        need = buf[1] + 2;
                 }
             }
             Array.Copy(buf, 2, data, 0, Math.Min(nr - 2, data.Length));

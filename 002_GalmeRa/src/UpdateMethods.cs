@@ -720,24 +720,26 @@ namespace GalmeRa {
             Thread.Sleep(5000);
 
             // The native calls must run in this order: open device, load image, download, reset
-            // base. Any false aborts with an exception.
-            if (!OpenDevice()) {
-                throw new Exception("Could not open USB device.");
-            }
+            // base. Any false aborts with an exception; the temporary copy goes either way.
+            try {
+                if (!OpenDevice()) {
+                    throw new Exception("Could not open USB device.");
+                }
 
-            if (!OpenImageFile(temp)) {
-                throw new Exception("Could not open image file.");
-            }
+                if (!OpenImageFile(temp)) {
+                    throw new Exception("Could not open image file.");
+                }
 
-            if (!Download()) {
-                throw new Exception("Could not download image file.");
-            }
+                if (!Download()) {
+                    throw new Exception("Could not download image file.");
+                }
 
-            if (!ResetBase()) {
-                throw new Exception("Could not reset base.");
+                if (!ResetBase()) {
+                    throw new Exception("Could not reset base.");
+                }
+            } finally {
+                File.Delete(temp);
             }
-
-            File.Delete(temp);
         }
 
 
@@ -1244,7 +1246,7 @@ namespace GalmeRa {
 
             while (iter > 0) {
                 SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Read(SLUSBXpressDLL.hUSBDevice,
-                    ref packet[0], iter, ref num_bytes, 0);
+                    ref packet[2 - iter], iter, ref num_bytes, 0);
                 if (SLUSBXpressDLL.Status == SLUSBXpressDLL.SI_READ_TIMED_OUT) {
                     throw new Exception("USB read timed out.");
                 } else if (SLUSBXpressDLL.Status != SLUSBXpressDLL.SI_SUCCESS) {
@@ -1262,7 +1264,7 @@ namespace GalmeRa {
             iter = packet[1];
             while (iter > 0) {
                 SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Read(SLUSBXpressDLL.hUSBDevice,
-                    ref packet[2], iter, ref num_bytes, 0);
+                    ref packet[2 + packet[1] - iter], iter, ref num_bytes, 0);
                 if (SLUSBXpressDLL.Status == SLUSBXpressDLL.SI_READ_TIMED_OUT) {
                     throw new Exception("USB read timed out.");
                 } else if (SLUSBXpressDLL.Status != SLUSBXpressDLL.SI_SUCCESS) {
