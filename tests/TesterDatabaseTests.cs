@@ -96,6 +96,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AChannelWithoutSweepsLosesOnlyItsOwnPointsAndAFailedInsertIsReported()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "bagnoli-" + Guid.NewGuid().ToString("N") + ".ini");
+			File.WriteAllText(path, "[Bagnoli]\nChannels = 4\n");
+			BagnoliTestResults results = Amplifier(new IniConfigSource(path));
+			results.chanResults[1].gainResults.filterInputFs = null;
+			results.chanResults[1].lineErrorResults.inputFs = null;
+			int saved = results.SaveRecord();
+			Assert.Equal(9L, mServer.Scalar("SELECT COUNT(*) FROM BagnoliTestEmgGainSweep WHERE BagnoliTestResultsID = @id", "@id", saved));
+			Assert.Equal(6L, mServer.Scalar("SELECT COUNT(*) FROM BagnoliTestLineErrorSweep WHERE BagnoliTestResultsID = @id", "@id", saved));
+
+			mServer.Scalar("ALTER TABLE BagnoliTestData RENAME TO BagnoliTestDataAway");
+			try
+			{
+				Assert.ThrowsAny<Exception>(() => results.SaveRecord());
+			}
+			finally
+			{
+				mServer.Scalar("ALTER TABLE BagnoliTestDataAway RENAME TO BagnoliTestData");
+			}
+		}
+
+		[Fact]
 		public void MinusThreeDecibelPointsOfASweep()
 		{
 			var sweep = new emgGainResults

@@ -37,9 +37,9 @@ namespace Tests
 			Assert.Equal(new byte[] { 2, 15, 52, 74 }, new[] { f1, f2, f3, f4 });
 			ushort pin1, pin2;
 			Assert.True(parser.CommandResponseReports[2].ParseGetDIOControl(out pin1, out pin2));
-			Assert.Equal(new ushort[] { 0x3400, 0x7800 }, new[] { pin1, pin2 });
+			Assert.Equal(new ushort[] { 0x1234, 0x5678 }, new[] { pin1, pin2 });
 			Assert.True(parser.CommandResponseReports[3].ParseGetDataGatheringOptions(out pin1, out pin2));
-			Assert.Equal(new ushort[] { 0x3400, 0x7800 }, new[] { pin1, pin2 });
+			Assert.Equal(new ushort[] { 0x1234, 0x5678 }, new[] { pin1, pin2 });
 			byte mode;
 			Assert.True(parser.CommandResponseReports[4].ParseGetSystemMode(out mode));
 			Assert.Equal(3, mode);
@@ -177,7 +177,15 @@ namespace Tests
 			Assert.NotNull(osd);
 			Assert.Equal("Place sensor", (string)osd.Invoke((Func<string>)(() => Find(osd, typeof(Label)).Text)));
 			Assert.False((bool)osd.Invoke((Func<bool>)(() => Find(osd, typeof(Button)).Visible)));
-			osd.Invoke((MethodInvoker)OSDWindow.CloseOSD);
+			Control.CheckForIllegalCrossThreadCalls = true;
+			try
+			{
+				OSDWindow.CloseOSD();
+			}
+			finally
+			{
+				Control.CheckForIllegalCrossThreadCalls = false;
+			}
 			for (int i = 0; i < 100 && Shown() != null; i++) Thread.Sleep(50);
 			Assert.Null(Shown());
 		}
@@ -242,6 +250,28 @@ namespace Tests
 			Assert.Equal(Enumerable.Repeat((byte)0xFF, 32).ToArray(), back);
 			comms.ResetBase();
 			comms.Close();
+		}
+
+		[Fact]
+		public void StartWithoutItsReplyFails()
+		{
+			SimulatedBaseState.Fresh();
+			using (var s = new FormSession(() => new Form()))
+			{
+				var comms = new USBBaseComms.BaseComms();
+				Assert.True(comms.Open(false));
+				foreach (Func<bool> start in new Func<bool>[] { comms.Start, comms.StartWithTriggers, comms.StartWithNoTriggers, comms.StartWithStartTrigger, comms.StartWithStopTrigger })
+				{
+					// An unread status reply comes first; its body does not fit, so no start reply is read.
+					byte[] status = { 0xCE, 0 };
+					int sent = 0;
+					SLUSBXpressDLL.SI_Write(SLUSBXpressDLL.hUSBDevice, ref status[0], 2, ref sent, 0);
+					Assert.False(start());
+					SLUSBXpressDLL.SI_FlushBuffers(SLUSBXpressDLL.hUSBDevice, 0, 0);
+				}
+				comms.Close();
+				Assert.True(s.WaitFor(() => { lock (s.Messages) return s.Messages.Count(m => m == "Start reply not received!") == 5; }, 10));
+			}
 		}
 	}
 }

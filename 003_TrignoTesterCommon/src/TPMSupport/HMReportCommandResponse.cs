@@ -166,18 +166,15 @@ namespace TPMSupport
             // Make sure its the correct report and no error
             if (GetReportCommand() != 5 || GetReportStatus() != EStatus.COMPLETE) return false;
 
-            // Each value is built from two bytes and then shifted left by 8, so the first byte
-            // falls off the 16-bit value; 0x12 0x34 gives 0x3400.
+            // Each value is built from two bytes, the first one high; 0x12 0x34 gives 0x1234.
             pin1 = mData[3];
             pin1 <<= 8;
             pin1 += mData[4];
-            pin1 <<= 8;
 
             // Protocol Reference 4.11.2.22.9
             pin2 = mData[5];
             pin2 <<= 8;
             pin2 += mData[6];
-            pin2 <<= 8;
 
             return true;
         }
@@ -195,19 +192,14 @@ namespace TPMSupport
 
             if (GetReportCommand() != 7 || GetReportStatus() != EStatus.COMPLETE) return false;
 
-            // Same packing as ParseGetDIOControl: the trailing shift leaves only the second byte,
-            // moved to the high byte.
+            // Same packing as ParseGetDIOControl: two bytes, the first one high.
             pin1 = mData[3];
             pin1 <<= 8;
             pin1 += mData[4];
-            pin1 <<= 8;
 
             pin2 = mData[5];
             pin2 <<= 8;
-            // This assignment replaces the value built from byte 5, so pin2 depends only on byte
-            // 6.
-            pin2 = mData[6];
-            pin2 <<= 8;
+            pin2 += mData[6];
 
             return true;
         }

@@ -187,76 +187,77 @@ namespace TrignoTesterCommon
             {
                 if (chanResults[i].chanNum != 0)
                 {
-                    // Each value is inserted on its own, so a null meas_gain* object or a failed
-                    // insert loses only that one value. The second number is a fixed result-type
-                    // code.
-                    try { testResults.Insert(testResultsID, i, 0, chanResults[i].meas_gain0.offset); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 1, chanResults[i].meas_gain0.noiseMean); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 2, chanResults[i].meas_gain0.noisePkpk); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 3, chanResults[i].meas_gain0.noiseAcrms); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 4, chanResults[i].meas_gain0.gain); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 5, chanResults[i].clipErrorResults.inputVpp100); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 6, chanResults[i].clipErrorResults.inputVpp1k); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 7, chanResults[i].clipErrorResults.inputVpp10k); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 8, chanResults[i].lineErrorResults.inputVpp100); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 9, chanResults[i].lineErrorResults.inputVpp1k); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 10, chanResults[i].lineErrorResults.inputVpp10k); } catch (Exception e) { }
+                    // Each value is inserted on its own, so a null meas_gain* object (a value not
+                    // measured) loses only that one value; a failed insert reaches the caller. The
+                    // second number is a fixed result-type code.
+                    try { testResults.Insert(testResultsID, i, 0, chanResults[i].meas_gain0.offset); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 1, chanResults[i].meas_gain0.noiseMean); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 2, chanResults[i].meas_gain0.noisePkpk); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 3, chanResults[i].meas_gain0.noiseAcrms); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 4, chanResults[i].meas_gain0.gain); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 5, chanResults[i].clipErrorResults.inputVpp100); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 6, chanResults[i].clipErrorResults.inputVpp1k); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 7, chanResults[i].clipErrorResults.inputVpp10k); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 8, chanResults[i].lineErrorResults.inputVpp100); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 9, chanResults[i].lineErrorResults.inputVpp1k); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 10, chanResults[i].lineErrorResults.inputVpp10k); } catch (NullReferenceException e) { }
                     // Board-wide values such as supply currents, the line error check and the
                     // power rails are repeated on every active channel.
-                    try { testResults.Insert(testResultsID, i, 11, qPowerNegI); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 12, qPowerPosI); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 13, (lineErrorCheck ? 1.0 : 0.0)); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 14, chanResults[i].meas_gain100.offset); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 15, chanResults[i].meas_gain100.noiseMean); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 16, chanResults[i].meas_gain100.noisePkpk); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 17, chanResults[i].meas_gain100.noiseAcrms); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 18, chanResults[i].meas_gain100.gain); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 19, chanResults[i].meas_gain1k.offset); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 20, chanResults[i].meas_gain1k.noiseMean); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 21, chanResults[i].meas_gain1k.noisePkpk); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 22, chanResults[i].meas_gain1k.noiseAcrms); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 23, chanResults[i].meas_gain1k.gain); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 24, chanResults[i].meas_gain10k.offset); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 25, chanResults[i].meas_gain10k.noiseMean); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 26, chanResults[i].meas_gain10k.noisePkpk); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 27, chanResults[i].meas_gain10k.noiseAcrms); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 28, chanResults[i].meas_gain10k.gain); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 29, chanResults[i].meas_gainAux.offset); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 30, chanResults[i].meas_gainAux.noiseMean); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 31, chanResults[i].meas_gainAux.noisePkpk); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 32, chanResults[i].meas_gainAux.noiseAcrms); } catch (Exception e) { }
-                    try { testResults.Insert(testResultsID, i, 33, chanResults[i].meas_gainAux.gain); } catch (Exception e) { }
+                    try { testResults.Insert(testResultsID, i, 11, qPowerNegI); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 12, qPowerPosI); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 13, (lineErrorCheck ? 1.0 : 0.0)); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 14, chanResults[i].meas_gain100.offset); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 15, chanResults[i].meas_gain100.noiseMean); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 16, chanResults[i].meas_gain100.noisePkpk); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 17, chanResults[i].meas_gain100.noiseAcrms); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 18, chanResults[i].meas_gain100.gain); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 19, chanResults[i].meas_gain1k.offset); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 20, chanResults[i].meas_gain1k.noiseMean); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 21, chanResults[i].meas_gain1k.noisePkpk); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 22, chanResults[i].meas_gain1k.noiseAcrms); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 23, chanResults[i].meas_gain1k.gain); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 24, chanResults[i].meas_gain10k.offset); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 25, chanResults[i].meas_gain10k.noiseMean); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 26, chanResults[i].meas_gain10k.noisePkpk); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 27, chanResults[i].meas_gain10k.noiseAcrms); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 28, chanResults[i].meas_gain10k.gain); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 29, chanResults[i].meas_gainAux.offset); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 30, chanResults[i].meas_gainAux.noiseMean); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 31, chanResults[i].meas_gainAux.noisePkpk); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 32, chanResults[i].meas_gainAux.noiseAcrms); } catch (NullReferenceException e) { }
+                    try { testResults.Insert(testResultsID, i, 33, chanResults[i].meas_gainAux.gain); } catch (NullReferenceException e) { }
                     // Codes 34, 35 and 44 are not written here.
-                    try { testResults.Insert(testResultsID, i, 36, dutMainPowerPos); }catch { }
-                    try { testResults.Insert(testResultsID, i, 37, dutMainPowerNeg); }catch { }
-                    try { testResults.Insert(testResultsID, i, 38, dutIsoPowerPlusFive); }catch { }
-                    try { testResults.Insert(testResultsID, i, 39, dutIsoPowerMinusFive); }catch { }
-                    try { testResults.Insert(testResultsID, i, 40, inputModulePowerMonitorPos); }catch { }
-                    try { testResults.Insert(testResultsID, i, 41, inputModulePowerMonitorNeg); }catch { }
-                    try { testResults.Insert(testResultsID, i, 42, sensorPowerMonitorPos); }catch { }
-                    try { testResults.Insert(testResultsID, i, 43, sensorPowerMonitorNeg); }catch { }
+                    try { testResults.Insert(testResultsID, i, 36, dutMainPowerPos); }catch (NullReferenceException) { }
+                    try { testResults.Insert(testResultsID, i, 37, dutMainPowerNeg); }catch (NullReferenceException) { }
+                    try { testResults.Insert(testResultsID, i, 38, dutIsoPowerPlusFive); }catch (NullReferenceException) { }
+                    try { testResults.Insert(testResultsID, i, 39, dutIsoPowerMinusFive); }catch (NullReferenceException) { }
+                    try { testResults.Insert(testResultsID, i, 40, inputModulePowerMonitorPos); }catch (NullReferenceException) { }
+                    try { testResults.Insert(testResultsID, i, 41, inputModulePowerMonitorNeg); }catch (NullReferenceException) { }
+                    try { testResults.Insert(testResultsID, i, 42, sensorPowerMonitorPos); }catch (NullReferenceException) { }
+                    try { testResults.Insert(testResultsID, i, 43, sensorPowerMonitorNeg); }catch (NullReferenceException) { }
                     try
                     {
                         // A clip flag that was never set (null) is stored as 0.0, the same as no
                         // clipping.
                         testResults.Insert(testResultsID, i, 45, chanResults[i].clipErrorResults.clipFlag100.GetValueOrDefault() ? 1.0 : 0.0);
                     }
-                    catch (Exception e)
+                    catch (NullReferenceException e)
                     {
 
                     }
                 }
             }
 
-        // One try block covers the whole gain sweep, so the first failure stops all later sweep
-        // inserts for every channel. Points written before the failure stay in the table.
-        try
-        {
-            TrignoTestResultsDataSetTableAdapters.BagnoliTestEmgGainSweepTableAdapter emgGainSweep = new TrignoTestResultsDataSetTableAdapters.BagnoliTestEmgGainSweepTableAdapter();
+        // Each channel's sweep has its own try block, so a channel whose sweep arrays are missing
+        // or shorter than its frequencies loses only its own remaining points. Points written
+        // before that stay in the table, and a failed insert reaches the caller.
+        TrignoTestResultsDataSetTableAdapters.BagnoliTestEmgGainSweepTableAdapter emgGainSweep = new TrignoTestResultsDataSetTableAdapters.BagnoliTestEmgGainSweepTableAdapter();
 
-            for (int i = 0; i < m_numChannels; i++)
+        for (int i = 0; i < m_numChannels; i++)
+        {
+            if (chanResults[i].chanNum != 0)
             {
-                if (chanResults[i].chanNum != 0)
+                try
                 {
                     // filterInputFs and filterGain are read in step by index, so filterGain must
                     // be at least as long as filterInputFs.
@@ -268,20 +269,24 @@ namespace TrignoTesterCommon
                             chanResults[i].gainResults.filterGain[j]);
                     }
                 }
+                catch (NullReferenceException e)
+                {
+
+                }
+                catch (IndexOutOfRangeException e)
+                {
+
+                }
             }
         }
-        catch (Exception e)
-        {
 
-        }
-
-        // The line error sweep is wrapped the same way, and one failure ends the rest of it.
-        try
+        // The line error sweep is kept the same way, one channel at a time.
+        TrignoTestResultsDataSetTableAdapters.BagnoliTestLineErrorSweepTableAdapter lineError60Sweep = new TrignoTestResultsDataSetTableAdapters.BagnoliTestLineErrorSweepTableAdapter();
+        for (int i = 0; i < m_numChannels; i++)
         {
-            TrignoTestResultsDataSetTableAdapters.BagnoliTestLineErrorSweepTableAdapter lineError60Sweep = new TrignoTestResultsDataSetTableAdapters.BagnoliTestLineErrorSweepTableAdapter();
-            for (int i = 0; i < m_numChannels; i++)
+            if (chanResults[i].chanNum != 0)
             {
-                if (chanResults[i].chanNum != 0)
+                try
                 {
                     for (int j = 0; j < chanResults[i].lineErrorResults.inputFs.Length; j++)
                     {
@@ -291,11 +296,15 @@ namespace TrignoTesterCommon
                             chanResults[i].lineErrorResults.lineErrorFlagFsSweep[j]);
                     }
                 }
-            }
-        }
-        catch (Exception e)
-        {
+                catch (NullReferenceException e)
+                {
 
+                }
+                catch (IndexOutOfRangeException e)
+                {
+
+                }
+            }
         }
 
 

@@ -63,6 +63,7 @@ namespace TrignoTesterCommon
                 , MathUtil.ArrayToString(Vbuff1Array.ToArray())
                 , MathUtil.ArrayToString(Vbuff2Array.ToArray())                
                 );
+            serviceClient.Close();
             return returnValue;
         }
 

@@ -155,6 +155,7 @@ namespace TrignoTesterCommon
                 ,MathUtil.ArrayToString(ACC4.accSamples[2].ToArray()),
                 MathUtil.ArrayToString(ACC9.accSamples[2].ToArray())
             );
+            serviceClient.Close();
             return returnValue;
         }
 
@@ -182,6 +183,7 @@ namespace TrignoTesterCommon
         {
             TrignoTesterCommon.SmartSensorServiceReference.SmartSensorWebServiceSoapClient serviceClient = new TrignoTesterCommon.SmartSensorServiceReference.SmartSensorWebServiceSoapClient();            
             long returnValue = serviceClient.InsertOnlyUniqueAndReturnID(localHash,localIniString);
+            serviceClient.Close();
             return returnValue;
         }
 

@@ -38,6 +38,7 @@ namespace TrignoTesterCommon
                 Barcode
                 , TestFixtureID
             );
+            serviceClient.Close();
             return returnValue;
         }
     }

@@ -51,6 +51,7 @@ namespace TrignoTesterCommon
             // returns at once and the thread ends with the process.
             if (!showOK)  //show non-blocking form
             {
+                ms_frmOSD = null;
                 ms_oThread = new Thread(new ParameterizedThreadStart(OSDWindow.ShowForm));
                 ms_oThread.IsBackground = true;
                 ms_oThread.SetApartmentState(ApartmentState.STA);
@@ -58,6 +59,9 @@ namespace TrignoTesterCommon
                 p.text = text;
                 p.showOK = showOK;
                 ms_oThread.Start(p);
+                // The form is made on its own thread; CloseOSD can reach it once it has a handle.
+                while (ms_oThread.IsAlive && (ms_frmOSD == null || !ms_frmOSD.IsHandleCreated))
+                    Thread.Sleep(10);
             }
             else   //show form that must be closed to return control to thread
             {
@@ -73,11 +77,12 @@ namespace TrignoTesterCommon
 
         /// <summary>
         /// Closes whichever form was created last, since ms_frmOSD is overwritten on each show. It
-        /// throws if no form was ever shown.
+        /// throws if no form was ever shown. The form is closed on its own thread, whichever
+        /// thread calls.
         /// </summary>
         public static void CloseOSD()
         {
-            ms_frmOSD.Close();
+            ms_frmOSD.Invoke((MethodInvoker)ms_frmOSD.Close);
         }
 
         private void button1_Click(object sender, EventArgs e)

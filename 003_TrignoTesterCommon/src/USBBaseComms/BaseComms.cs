@@ -292,7 +292,7 @@ System.Diagnostics.Trace.WriteLine("Failed to apply settings to base!");
             SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Write(SLUSBXpressDLL.hUSBDevice, ref buf[0], 2, ref num, 0);
             if (num != 2 || SLUSBXpressDLL.Status != (int)SI_RETURN.SUCCESS) return false;
 
-            if (ReadFrame(out ack, out num, buf) && ack != 0xF1)
+            if (!ReadFrame(out ack, out num, buf) || ack != 0xF1)
             {
                 MessageBox.Show("Start reply not received!");
                 return false;
@@ -310,7 +310,7 @@ System.Diagnostics.Trace.WriteLine("Failed to apply settings to base!");
             SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Write(SLUSBXpressDLL.hUSBDevice, ref buf[0], 2, ref num, 0);
             if (num != 2 || SLUSBXpressDLL.Status != (int)SI_RETURN.SUCCESS) return false;
 
-            if (ReadFrame(out ack, out num, buf) && ack != 0xF5)
+            if (!ReadFrame(out ack, out num, buf) || ack != 0xF5)
             {
                 MessageBox.Show("Start reply not received!");
                 return false;
@@ -329,7 +329,7 @@ System.Diagnostics.Trace.WriteLine("Failed to apply settings to base!");
             SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Write(SLUSBXpressDLL.hUSBDevice, ref buf[0], 2, ref num, 0);
             if (num != 2 || SLUSBXpressDLL.Status != (int)SI_RETURN.SUCCESS) return false;
 
-            if (ReadFrame(out ack, out num, buf) && ack != 0xF7)
+            if (!ReadFrame(out ack, out num, buf) || ack != 0xF7)
             {
                 MessageBox.Show("Start reply not received!");
                 return false;
@@ -348,7 +348,7 @@ System.Diagnostics.Trace.WriteLine("Failed to apply settings to base!");
             SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Write(SLUSBXpressDLL.hUSBDevice, ref buf[0], 2, ref num, 0);
             if (num != 2 || SLUSBXpressDLL.Status != (int)SI_RETURN.SUCCESS) return false;
 
-            if (ReadFrame(out ack, out num, buf) && ack != 0xED)
+            if (!ReadFrame(out ack, out num, buf) || ack != 0xED)
             {
                 MessageBox.Show("Start reply not received!");
                 return false;
@@ -366,7 +366,7 @@ System.Diagnostics.Trace.WriteLine("Failed to apply settings to base!");
             SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_Write(SLUSBXpressDLL.hUSBDevice, ref buf[0], 2, ref num, 0);
             if (num != 2 || SLUSBXpressDLL.Status != (int)SI_RETURN.SUCCESS) return false;
 
-            if (ReadFrame(out ack, out num, buf) && ack != 0xEF)
+            if (!ReadFrame(out ack, out num, buf) || ack != 0xEF)
             {
                 MessageBox.Show("Start reply not received!");
                 return false;
