@@ -128,14 +128,16 @@ namespace Base
 
 			// Scales the logo to the page-number text height and keeps its aspect ratio. Text 16
 			// high and logo 64x200 give a width of 50.
-			int logoWidth = (int)(((float)height / (float)Properties.Resources.evrelix_logo.Height) * Properties.Resources.evrelix_logo.Width);
+			Bitmap logo = Properties.Resources.evrelix_logo;
+			int logoWidth = (int)(((float)height / (float)logo.Height) * logo.Width);
 
-			Image image = Utilities.Utilities.ResizeImage( Properties.Resources.evrelix_logo, logoWidth, height, System.Drawing.Drawing2D.SmoothingMode.HighQuality);
+			Image image = Utilities.Utilities.ResizeImage( logo, logoWidth, height, System.Drawing.Drawing2D.SmoothingMode.HighQuality);
 			e.Graphics.DrawImageUnscaled(image, e.MarginBounds.Left, e.MarginBounds.Bottom + PrintUtility.kPadding);
 			// Uses the same band as the logo, right-aligned, so the logo and the page number share
 			// one line.
 			e.Graphics.DrawString(pageNumText, font, Brushes.Black, (RectangleF)new Rectangle(e.MarginBounds.Left, e.MarginBounds.Bottom + PrintUtility.kPadding, e.MarginBounds.Width, height), stringFormat);
 			image.Dispose();
+			logo.Dispose();
 			font.Dispose();
 			stringFormat.Dispose();
 		}
