@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using GalmeRa;
@@ -61,6 +62,9 @@ namespace Tests
 		public void RetriedCommandSendsItsPayloadUnchanged()
 		{
 			string state = SimulatedBaseState.Fresh();
+			var bar = new Base.MessageBar();
+			IntPtr handle = bar.Handle;
+			Base.Sysout.Get().MessageBar = bar;
 			var comms = new BaseComms(0);
 			Assert.True(comms.Open());
 			// An unread status reply comes first and is taken for a wrong answer, so the write is sent again.
@@ -70,6 +74,7 @@ namespace Tests
 			segment[1] = 8;
 			Assert.True(comms.WriteFlash(0, segment));
 			comms.Close();
+			Base.Sysout.Get().MessageBar = null;
 			Assert.Equal(segment, File.ReadAllBytes(Path.Combine(state, "dev0", "flash.bin")).Take(32).ToArray());
 		}
 
