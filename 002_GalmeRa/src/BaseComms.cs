@@ -453,8 +453,8 @@ namespace GalmeRa
             if (!Read(2, hdr))
                 return false;
 
-            type = (int)hdr[0];
-            n = (int)hdr[1];
+            type = hdr[0];
+            n = hdr[1];
 
             // read the message body
             if (n > 0)
@@ -613,7 +613,7 @@ namespace GalmeRa
             // The count is capped at 16. An erased segment (0xFF) gives 16, and a failed read
             // leaves zeros and gives 0.
             if (data[1] <= 16)
-                return (int)data[1];
+                return data[1];
 
             return 16;
         }

@@ -200,9 +200,9 @@ namespace GalmeRa
         }
         private void lbl_downgradeSensorFirmware_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            PairSensorForFirmwarCheck();
+            PairSensorForFirmwareCheck();
         }
-        public bool PairSensorForFirmwarCheck()
+        public bool PairSensorForFirmwareCheck()
         {
             new Thread(new ThreadStart(() =>
             {
@@ -408,8 +408,8 @@ namespace GalmeRa
             }
             // For index 2 this gives "MA2909-BE1503-DS0801-US2004-DA0900", the same text as the
             // combo entry after the "|". DS0801 is fixed in every option.
-            downVersionBase = "MA" + masterVersion.ToString() + "-BE" + beaconVersion.ToString() + 
-                "-DS0801-US" + usbVersion.ToString() + "-DA" + dacVersion.ToString();
+            downVersionBase = "MA" + masterVersion + "-BE" + beaconVersion + 
+                "-DS0801-US" + usbVersion + "-DA" + dacVersion;
             // If the chosen release equals the reported base version, the base link is disabled,
             // since there is nothing to roll back.
             if (lbl_currentBaseFirmware.Text == downVersionBase)

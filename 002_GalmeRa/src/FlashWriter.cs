@@ -44,8 +44,8 @@ namespace GalmeRa
         {
             Encoding ascii = Encoding.ASCII;
             int nc = 0;
-            revisionNumber = (int)segment[0];
-            sensorCount = (int)segment[1];
+            revisionNumber = segment[0];
+            sensorCount = segment[1];
             Int64 ticks = BitConverter.ToInt64(segment, 2);
             time = new DateTime(ticks);
             // Needs a zero byte within bytes 10..31, as FillSegment leaves one; without it the
@@ -78,9 +78,7 @@ namespace GalmeRa
                 // get new rev from segment[rev] and get proper Cts
                 int revisionNumber, sensorCount;
                 DateTime time;
-                String txSN;
-                ParseSegment0(segment, out revisionNumber, out sensorCount, out time, out txSN);
-                serialNumber = txSN;
+                ParseSegment0(segment, out revisionNumber, out sensorCount, out time, out serialNumber);
 
                 StringBuilder sb = new StringBuilder();
                 sb.AppendFormat("Revision: {0}\n", revisionNumber);
@@ -167,13 +165,12 @@ namespace GalmeRa
 
         public String ReadSegment()
         {
-            int i = segmentNumber;
             if (false == comms.Open())
             {
                 return "No base detected.";
             }
 
-            if (false == comms.ReadFlash(i, segment))
+            if (false == comms.ReadFlash(segmentNumber, segment))
             {
                 comms.Close();
                 return "Could not read flash data.";

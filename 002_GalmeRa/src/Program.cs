@@ -26,7 +26,7 @@ namespace GalmeRa
             StringBuilder product = new StringBuilder(256);
             SLUSBXpressDLL.SI_GetNumDevices(ref numDevices);
             while (devIdx < numDevices &&
-                !(SLUSBXpressDLL.SI_GetProductString(devIdx, product, (int)SLUSBXpressDLL.SI_RETURN.SI_RETURN_SERIAL_NUMBER) == 0 && product.ToString().StartsWith("base_")))
+                !(SLUSBXpressDLL.SI_GetProductString(devIdx, product, (int)SLUSBXpressDLL.SI_RETURN.SI_RETURN_SERIAL_NUMBER) == SLUSBXpressDLL.SI_SUCCESS && product.ToString().StartsWith("base_")))
                 devIdx++;
             string version = args.FirstOrDefault(a => a != "--digital") ?? "";
             Application.EnableVisualStyles();

@@ -84,19 +84,19 @@ namespace GalmeRa
                 if (type == 0xA3 || type == 0xA7)
                 {
                     // get the sensor id
-                    sid = (uint)buf[1];
+                    sid = buf[1];
                     // The sensor id is three bytes, most significant first. For example, bytes
                     // 0x01, 0x02, 0x03 give 0x010203 (66051).
                     sid = sid << 8;
-                    sid = (uint)sid + buf[2];
+                    sid = sid + buf[2];
                     sid = sid << 8;
-                    sid = (uint)sid + buf[3];
+                    sid = sid + buf[3];
                     // Firmware is two bytes, most significant first. For example, 0x01, 0x0A give
                     // 0x010A (266).
-                    fw = (ushort)buf[4];
+                    fw = buf[4];
                     fw = (ushort)(fw << 8);
                     fw = (ushort)(fw + buf[5]);
-                    sensorType = (byte)buf[6];
+                    sensorType = buf[6];
                     paired = false;
                     SystemSounds.Beep.Play();
                     ui.Invoke(new MethodInvoker(delegate { dlg.Hide(); }));
@@ -236,8 +236,8 @@ namespace GalmeRa
                     return;
                 got += count;
             }
-            type = (int)hdr[0];
-            n = (int)hdr[1];
+            type = hdr[0];
+            n = hdr[1];
             // read the message body: exactly its n bytes, so the frames after it stay unread; a
             // body longer than buf is read whole and cut to fit
             if (n > 0)

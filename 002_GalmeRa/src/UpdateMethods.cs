@@ -125,7 +125,7 @@ namespace GalmeRa {
             // 65536 cannot equal a 16-bit masked sum. If an image ends without a record carrying
             // its stored checksum, the comparison at its end record therefore fails.
             int crc_calc = 65536;
-            int sel;
+            int cur_byte;
 
             if (file.Read(first_line, 0, 36) != 36) {
                 throw new Exception("Not enough data in file.");
@@ -147,11 +147,11 @@ namespace GalmeRa {
 
             // Skips to the first ':' (58), which starts a record. The loop below ends when no
             // further ':' is found.
-            while ((sel = file.ReadByte()) != 58 && sel != -1) {
+            while ((cur_byte = file.ReadByte()) != 58 && cur_byte != -1) {
                 continue;
             }
 
-            while (sel != -1) {
+            while (cur_byte != -1) {
                 byte[] temp = new byte[2];
                 file.Read(temp, 0, 2);
                 // The two hex digits after ':' are the data byte count. Record checksums (below)
@@ -169,17 +169,17 @@ namespace GalmeRa {
 
                 string check = Encoding.ASCII.GetString(data);
 
-                int sum;
+                int pos;
                 // val starts with the count and adds every remaining byte, so a valid record
                 // totals 0 mod 256, as in standard Intel HEX.
                 int val = length;
-                for (sum = 0; sum < length * 2 + 8; sum += 2) {
-                    val += Convert.ToInt32(check.Substring(sum, 2), 16);
+                for (pos = 0; pos < length * 2 + 8; pos += 2) {
+                    val += Convert.ToInt32(check.Substring(pos, 2), 16);
 
                     // Only data bytes count toward the image sum: characters 6 through count*2+5.
                     // Address, type and checksum are skipped.
-                    if (sum > 5 && sum < length * 2 + 6) {
-                        crc += Convert.ToInt32(check.Substring(sum, 2), 16);
+                    if (pos > 5 && pos < length * 2 + 6) {
+                        crc += Convert.ToInt32(check.Substring(pos, 2), 16);
                     }
                 }
 
@@ -226,7 +226,7 @@ namespace GalmeRa {
                     crc_calc = 65536;
                 }
 
-                while ((sel = file.ReadByte()) != 58 && sel != -1) {
+                while ((cur_byte = file.ReadByte()) != 58 && cur_byte != -1) {
                     continue;
                 }
             }
@@ -388,7 +388,7 @@ namespace GalmeRa {
             string first_part = "";
             string second_part = "";
             int j;
-            int sel;
+            int cur_byte;
 
             if (file.Read(first_line, 0, 36) != 36) {
                 throw new Exception("Not enough data in file.");
@@ -408,11 +408,11 @@ namespace GalmeRa {
                 throw new Exception("Unexpected hex file formatting.");
             }
 
-            while ((sel = file.ReadByte()) != 58 && sel != -1) {
+            while ((cur_byte = file.ReadByte()) != 58 && cur_byte != -1) {
                 continue;
             }
 
-            while (sel != -1) {
+            while (cur_byte != -1) {
                 byte[] temp = new byte[2];
                 file.Read(temp, 0, 2);
                 int length = Convert.ToInt32(Encoding.ASCII.GetString(temp), 16);
@@ -436,7 +436,7 @@ namespace GalmeRa {
                     throw new Exception("Bad checksum found in hex file.");
                 }
 
-                while ((sel = file.ReadByte()) != 58 && sel != -1) {
+                while ((cur_byte = file.ReadByte()) != 58 && cur_byte != -1) {
                     continue;
                 }
             }
@@ -461,7 +461,7 @@ namespace GalmeRa {
             ui.ShowSpinner = true;
             ui.StatusText = "Waiting for sensor...";
             byte[] packet = new byte[30];
-            int length;
+            int cur_byte;
 
             /* set USB timeouts to infinite while the user toggles the sensor */
             SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_SetTimeouts(0xFFFFFFFF, 0xFFFFFFFF);
@@ -517,7 +517,7 @@ namespace GalmeRa {
             /* skip past header */
             file.Position = 36;
             // Picks which of the file's images ("Image One" or "Image Two") is sent.
-            int image_num = Convert.ToInt32((packet[2] & 0xF0) >> 4);
+            int image_num = (packet[2] & 0xF0) >> 4;
             string image_status;
 
             if (image_num == 1) {
@@ -535,11 +535,11 @@ namespace GalmeRa {
             do {
                 // Scans for 'I' (73). Stepping back one byte lets the 9-byte read include that
                 // 'I'. If the text is not a match, scanning resumes after the 9 bytes.
-                while ((length = file.ReadByte()) != 73 && length != -1) {
+                while ((cur_byte = file.ReadByte()) != 73 && cur_byte != -1) {
                     continue;
                 }
 
-                if (length == -1) {
+                if (cur_byte == -1) {
                     throw new Exception("Reached end of file searching for image.");
                 }
 
@@ -558,11 +558,11 @@ namespace GalmeRa {
             write[1] = 0x15;
 
             /* read until the ':' which indicates the beginning of a line */
-            while ((length = file.ReadByte()) != 58 && length != -1) {
+            while ((cur_byte = file.ReadByte()) != 58 && cur_byte != -1) {
                 continue;
             }
 
-            if (length == -1) {
+            if (cur_byte == -1) {
                 throw new Exception("Reached end of file searching for ':'.");
             }
 
@@ -617,11 +617,11 @@ namespace GalmeRa {
                 }
 
                 /* move to next line */
-                while ((length = file.ReadByte()) != 58 && length != -1) {
+                while ((cur_byte = file.ReadByte()) != 58 && cur_byte != -1) {
                     continue;
                 }
 
-                if (length == -1) {
+                if (cur_byte == -1) {
                     throw new Exception("Reached end of file searching for ':'.");
                 }
 
@@ -713,9 +713,9 @@ namespace GalmeRa {
             string temp = Path.GetTempFileName();
             // Path.GetTempFileName has already created an empty file, which FileMode.Truncate
             // requires. The native loader takes a path, not the bytes.
-            BinaryWriter reset = new BinaryWriter(new FileStream(temp, FileMode.Truncate));
-            reset.Write(code);
-            reset.Close();
+            BinaryWriter writer = new BinaryWriter(new FileStream(temp, FileMode.Truncate));
+            writer.Write(code);
+            writer.Close();
 
             Thread.Sleep(5000);
 
@@ -808,7 +808,7 @@ namespace GalmeRa {
 
             // As with the sensor, the high nibble of the status byte selects the image. Image 1's
             // offset is at file bytes 0-3 and image 2's at bytes 4-7, both big-endian.
-            int image_num = Convert.ToInt32((packet[2] & 0xF0) >> 4);
+            int image_num = (packet[2] & 0xF0) >> 4;
 
             int image_offset = 0;
             int k;
@@ -877,19 +877,19 @@ namespace GalmeRa {
             }
 
             /* number of parts, taken from the last 4 bytes of the header */
-            int length = 0;
+            int num_parts = 0;
             // Header bytes 8-11 landed at update_image_req[11..14]; read big-endian they give the
             // number of part entries.
             for (k = 0; k < 4; k++) {
-                length += Convert.ToInt32(update_image_req[k + 11]);
+                num_parts += Convert.ToInt32(update_image_req[k + 11]);
                 if (k < 3) {
-                    length = length << 8;
+                    num_parts = num_parts << 8;
                 }
             }
 
-            int[] parts = new int[length];
+            int[] parts = new int[num_parts];
 
-            for (k = 0; k < length; k++) {
+            for (k = 0; k < num_parts; k++) {
                 /* set update command for processor to update */
                 update_image_req[2] = 0x02;
 
@@ -936,7 +936,7 @@ namespace GalmeRa {
             file.Position = image_offset + 12 + 64;
 
             // Parts are read one after another from image_offset + 76, in entry order.
-            for (k = 0; k < length; k++) {
+            for (k = 0; k < num_parts; k++) {
                 // Full 32-byte chunks use command 0xA0. For example, a 70-byte part is sent as two
                 // 0xA0 packets (64 bytes) and then one 0x86 packet carrying 6 bytes.
                 while (parts[k] >= 32) {
@@ -1060,7 +1060,7 @@ namespace GalmeRa {
                 ui.StatusText = "Downgrading (3 of 4)...";
             }
             byte[] packet = new byte[30];
-            int length;
+            int cur_byte;
 
             // USBXpress takes the read timeout first: 15 s for reads and 5 s for writes.
             SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_SetTimeouts(15000, 5000);
@@ -1101,11 +1101,11 @@ namespace GalmeRa {
             write[1] = 0x15;
 
             /* read until the ':' which indicates the beginning of a line */
-            while ((length = file.ReadByte()) != 58 && length != -1) {
+            while ((cur_byte = file.ReadByte()) != 58 && cur_byte != -1) {
                 continue;
             }
 
-            if (length == -1) {
+            if (cur_byte == -1) {
                 throw new Exception("Reached end of file searching for ':'.");
             }
 
@@ -1151,11 +1151,11 @@ namespace GalmeRa {
                 }
 
                 /* move to next line */
-                while ((length = file.ReadByte()) != 58 && length != -1) {
+                while ((cur_byte = file.ReadByte()) != 58 && cur_byte != -1) {
                     continue;
                 }
 
-                if (length == -1) {
+                if (cur_byte == -1) {
                     throw new Exception("Reached end of file searching for ':'.");
                 }
 
