@@ -162,4 +162,165 @@ namespace TrignoTesterCommon.SmartSensorServiceReference {
             this.Body = Body;
         }
     }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public partial class GetNameFromMPRequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public int mp;
+        
+        public GetNameFromMPRequestBody() {
+        }
+        
+        public GetNameFromMPRequestBody(int mp) {
+            this.mp = mp;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public partial class GetNameFromMPResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string GetNameFromMPResult;
+        
+        public GetNameFromMPResponseBody() {
+        }
+        
+        public GetNameFromMPResponseBody(string GetNameFromMPResult) {
+            this.GetNameFromMPResult = GetNameFromMPResult;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public partial class InsertOnlyUniqueAndReturnIDRequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string s;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string t;
+        
+        public InsertOnlyUniqueAndReturnIDRequestBody() {
+        }
+        
+        public InsertOnlyUniqueAndReturnIDRequestBody(string s, string t) {
+            this.s = s;
+            this.t = t;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class InsertOnlyUniqueAndReturnIDResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="InsertOnlyUniqueAndReturnIDResponse", Namespace="http://tempuri.org/", Order=0)]
+        public TrignoTesterCommon.SmartSensorServiceReference.InsertOnlyUniqueAndReturnIDResponseBody Body;
+        
+        public InsertOnlyUniqueAndReturnIDResponse() {
+        }
+        
+        public InsertOnlyUniqueAndReturnIDResponse(TrignoTesterCommon.SmartSensorServiceReference.InsertOnlyUniqueAndReturnIDResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public partial class InsertOnlyUniqueAndReturnIDResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public long InsertOnlyUniqueAndReturnIDResult;
+        
+        public InsertOnlyUniqueAndReturnIDResponseBody() {
+        }
+        
+        public InsertOnlyUniqueAndReturnIDResponseBody(long InsertOnlyUniqueAndReturnIDResult) {
+            this.InsertOnlyUniqueAndReturnIDResult = InsertOnlyUniqueAndReturnIDResult;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class InsertOnlyUniqueAndReturnID_MP0727BRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="InsertOnlyUniqueAndReturnID_MP0727B", Namespace="http://tempuri.org/", Order=0)]
+        public TrignoTesterCommon.SmartSensorServiceReference.InsertOnlyUniqueAndReturnID_MP0727BRequestBody Body;
+        
+        public InsertOnlyUniqueAndReturnID_MP0727BRequest() {
+        }
+        
+        public InsertOnlyUniqueAndReturnID_MP0727BRequest(TrignoTesterCommon.SmartSensorServiceReference.InsertOnlyUniqueAndReturnID_MP0727BRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public partial class InsertOnlyUniqueAndReturnID_MP0727BRequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string s;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string t;
+        
+        public InsertOnlyUniqueAndReturnID_MP0727BRequestBody() {
+        }
+        
+        public InsertOnlyUniqueAndReturnID_MP0727BRequestBody(string s, string t) {
+            this.s = s;
+            this.t = t;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public partial class InsertOnlyUniqueAndReturnID_MP0727BResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public long InsertOnlyUniqueAndReturnID_MP0727BResult;
+        
+        public InsertOnlyUniqueAndReturnID_MP0727BResponseBody() {
+        }
+        
+        public InsertOnlyUniqueAndReturnID_MP0727BResponseBody(long InsertOnlyUniqueAndReturnID_MP0727BResult) {
+            this.InsertOnlyUniqueAndReturnID_MP0727BResult = InsertOnlyUniqueAndReturnID_MP0727BResult;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public partial class InsertOnlyUniqueAndReturnIDSmartSensorsResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public long InsertOnlyUniqueAndReturnIDSmartSensorsResult;
+        
+        public InsertOnlyUniqueAndReturnIDSmartSensorsResponseBody() {
+        }
+        
+        public InsertOnlyUniqueAndReturnIDSmartSensorsResponseBody(long InsertOnlyUniqueAndReturnIDSmartSensorsResult) {
+            this.InsertOnlyUniqueAndReturnIDSmartSensorsResult = InsertOnlyUniqueAndReturnIDSmartSensorsResult;
+        }
+    }
 }

@@ -464,6 +464,349 @@ namespace TrignoTesterCommon.SmartSensorServiceReference {
             this.SaveMP0721BTestResultsResult = SaveMP0721BTestResultsResult;
         }
     }
+    
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public partial class SavePCB064TestResultsRequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public long Ini_ID;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string serial;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
+        public string fixtureID;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=3)]
+        public System.Nullable<double> leakCurrent;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=4)]
+        public System.Nullable<bool> batteryCheck;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=5)]
+        public double vReg;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=6)]
+        public double vSupply;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=7)]
+        public double vSupplyAcrms;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=8)]
+        public double vRegOff;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=9)]
+        public float onCurrent;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=10)]
+        public double ampl_RX_2402;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=11)]
+        public double ampl_RX_2440;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=12)]
+        public double ampl_RX_2474;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=13)]
+        public double ampl_TX_2402;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=14)]
+        public double ampl_TX_2440;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=15)]
+        public double ampl_TX_2474;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=16)]
+        public double v_mean_ADC0;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=17)]
+        public double v_mean_ADC1;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=18)]
+        public double v_mean_ADC2;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=19)]
+        public double v_mean_ADC16;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=20)]
+        public double v_pkpk_ADC0;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=21)]
+        public double v_pkpk_ADC1;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=22)]
+        public double v_pkpk_ADC2;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=23)]
+        public double v_pkpk_ADC16;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=24)]
+        public bool isolation_verify_ADC0;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=25)]
+        public bool isolation_verify_ADC1;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=26)]
+        public bool isolation_verify_ADC2;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=27)]
+        public bool isolation_verify_ADC16;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=28)]
+        public bool isolation_verify_DIO;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=29)]
+        public bool verify_a_pwr;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=30)]
+        public bool verify_softFuse;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=31)]
+        public float v_softFuseCheck;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=32)]
+        public float v_softFuseRecover;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=33)]
+        public float v_softFuseTrip;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=34)]
+        public bool verify_softFuseReset;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=35)]
+        public bool verify_hardFuse;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=36)]
+        public float hard_fuse_reset_time;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=37)]
+        public float v_hardFuseRecover;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=38)]
+        public bool verify_hardFuseReset;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=39)]
+        public bool verify_hardFuseIntegrity;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=40)]
+        public bool verify_fuseIntegrity;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=41)]
+        public string batchInfo;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=42)]
+        public string comments;
+        
+        public SavePCB064TestResultsRequestBody() {
+        }
+        
+        public SavePCB064TestResultsRequestBody(long Ini_ID, string serial, string fixtureID, System.Nullable<double> leakCurrent, System.Nullable<bool> batteryCheck, double vReg, double vSupply, double vSupplyAcrms, double vRegOff, float onCurrent, double ampl_RX_2402, double ampl_RX_2440, double ampl_RX_2474, double ampl_TX_2402, double ampl_TX_2440, double ampl_TX_2474, double v_mean_ADC0, double v_mean_ADC1, double v_mean_ADC2, double v_mean_ADC16, double v_pkpk_ADC0, double v_pkpk_ADC1, double v_pkpk_ADC2, double v_pkpk_ADC16, bool isolation_verify_ADC0, bool isolation_verify_ADC1, bool isolation_verify_ADC2, bool isolation_verify_ADC16, bool isolation_verify_DIO, bool verify_a_pwr, bool verify_softFuse, float v_softFuseCheck, float v_softFuseRecover, float v_softFuseTrip, bool verify_softFuseReset, bool verify_hardFuse, float hard_fuse_reset_time, float v_hardFuseRecover, bool verify_hardFuseReset, bool verify_hardFuseIntegrity, bool verify_fuseIntegrity, string batchInfo, string comments) {
+            this.Ini_ID = Ini_ID;
+            this.serial = serial;
+            this.fixtureID = fixtureID;
+            this.leakCurrent = leakCurrent;
+            this.batteryCheck = batteryCheck;
+            this.vReg = vReg;
+            this.vSupply = vSupply;
+            this.vSupplyAcrms = vSupplyAcrms;
+            this.vRegOff = vRegOff;
+            this.onCurrent = onCurrent;
+            this.ampl_RX_2402 = ampl_RX_2402;
+            this.ampl_RX_2440 = ampl_RX_2440;
+            this.ampl_RX_2474 = ampl_RX_2474;
+            this.ampl_TX_2402 = ampl_TX_2402;
+            this.ampl_TX_2440 = ampl_TX_2440;
+            this.ampl_TX_2474 = ampl_TX_2474;
+            this.v_mean_ADC0 = v_mean_ADC0;
+            this.v_mean_ADC1 = v_mean_ADC1;
+            this.v_mean_ADC2 = v_mean_ADC2;
+            this.v_mean_ADC16 = v_mean_ADC16;
+            this.v_pkpk_ADC0 = v_pkpk_ADC0;
+            this.v_pkpk_ADC1 = v_pkpk_ADC1;
+            this.v_pkpk_ADC2 = v_pkpk_ADC2;
+            this.v_pkpk_ADC16 = v_pkpk_ADC16;
+            this.isolation_verify_ADC0 = isolation_verify_ADC0;
+            this.isolation_verify_ADC1 = isolation_verify_ADC1;
+            this.isolation_verify_ADC2 = isolation_verify_ADC2;
+            this.isolation_verify_ADC16 = isolation_verify_ADC16;
+            this.isolation_verify_DIO = isolation_verify_DIO;
+            this.verify_a_pwr = verify_a_pwr;
+            this.verify_softFuse = verify_softFuse;
+            this.v_softFuseCheck = v_softFuseCheck;
+            this.v_softFuseRecover = v_softFuseRecover;
+            this.v_softFuseTrip = v_softFuseTrip;
+            this.verify_softFuseReset = verify_softFuseReset;
+            this.verify_hardFuse = verify_hardFuse;
+            this.hard_fuse_reset_time = hard_fuse_reset_time;
+            this.v_hardFuseRecover = v_hardFuseRecover;
+            this.verify_hardFuseReset = verify_hardFuseReset;
+            this.verify_hardFuseIntegrity = verify_hardFuseIntegrity;
+            this.verify_fuseIntegrity = verify_fuseIntegrity;
+            this.batchInfo = batchInfo;
+            this.comments = comments;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class SavePCB064TestResultsResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="SavePCB064TestResultsResponse", Namespace="http://tempuri.org/", Order=0)]
+        public TrignoTesterCommon.SmartSensorServiceReference.SavePCB064TestResultsResponseBody Body;
+        
+        public SavePCB064TestResultsResponse() {
+        }
+        
+        public SavePCB064TestResultsResponse(TrignoTesterCommon.SmartSensorServiceReference.SavePCB064TestResultsResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public partial class SavePCB064TestResultsResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public long SavePCB064TestResultsResult;
+        
+        public SavePCB064TestResultsResponseBody() {
+        }
+        
+        public SavePCB064TestResultsResponseBody(long SavePCB064TestResultsResult) {
+            this.SavePCB064TestResultsResult = SavePCB064TestResultsResult;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class SaveMP0727TestResultsResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="SaveMP0727TestResultsResponse", Namespace="http://tempuri.org/", Order=0)]
+        public TrignoTesterCommon.SmartSensorServiceReference.SaveMP0727TestResultsResponseBody Body;
+        
+        public SaveMP0727TestResultsResponse() {
+        }
+        
+        public SaveMP0727TestResultsResponse(TrignoTesterCommon.SmartSensorServiceReference.SaveMP0727TestResultsResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public partial class SaveMP0727TestResultsResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public long SaveMP0727TestResultsResult;
+        
+        public SaveMP0727TestResultsResponseBody() {
+        }
+        
+        public SaveMP0727TestResultsResponseBody(long SaveMP0727TestResultsResult) {
+            this.SaveMP0727TestResultsResult = SaveMP0727TestResultsResult;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public partial class SaveMP0729TestResultsRequestBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string Barcode;
+        
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string FixtureId;
+        
+        public SaveMP0729TestResultsRequestBody() {
+        }
+        
+        public SaveMP0729TestResultsRequestBody(string Barcode, string FixtureId) {
+            this.Barcode = Barcode;
+            this.FixtureId = FixtureId;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public partial class SaveMP0729TestResultsResponseBody {
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public long SaveMP0729TestResultsResult;
+        
+        public SaveMP0729TestResultsResponseBody() {
+        }
+        
+        public SaveMP0729TestResultsResponseBody(long SaveMP0729TestResultsResult) {
+            this.SaveMP0729TestResultsResult = SaveMP0729TestResultsResult;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class SaveMP0721BTestResultsRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="SaveMP0721BTestResults", Namespace="http://tempuri.org/", Order=0)]
+        public TrignoTesterCommon.SmartSensorServiceReference.SaveMP0721BTestResultsRequestBody Body;
+        
+        public SaveMP0721BTestResultsRequest() {
+        }
+        
+        public SaveMP0721BTestResultsRequest(TrignoTesterCommon.SmartSensorServiceReference.SaveMP0721BTestResultsRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class SaveMP0721BTestResultsResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="SaveMP0721BTestResultsResponse", Namespace="http://tempuri.org/", Order=0)]
+        public TrignoTesterCommon.SmartSensorServiceReference.SaveMP0721BTestResultsResponseBody Body;
+        
+        public SaveMP0721BTestResultsResponse() {
+        }
+        
+        public SaveMP0721BTestResultsResponse(TrignoTesterCommon.SmartSensorServiceReference.SaveMP0721BTestResultsResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class SavePCB064TestResultsRequest {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="SavePCB064TestResults", Namespace="http://tempuri.org/", Order=0)]
+        public TrignoTesterCommon.SmartSensorServiceReference.SavePCB064TestResultsRequestBody Body;
+        
+        public SavePCB064TestResultsRequest() {
+        }
+        
+        public SavePCB064TestResultsRequest(TrignoTesterCommon.SmartSensorServiceReference.SavePCB064TestResultsRequestBody Body) {
+            this.Body = Body;
+        }
+    }
 }
 
 #pragma warning restore 1591
