@@ -41,9 +41,7 @@ namespace TPMSupport
                 switch (reportType)
                 {
                     case 0x01:
-                        ushort frameSize;
-                        report.ParseStartofFrame(out frameSize);
-                        frameBytes = frameSize;
+                        report.ParseStartofFrame(out frameBytes);
                         return true;
 
                     default:

@@ -79,12 +79,12 @@ namespace TPMSupport
 
                 // Length of the packet
 
-                int classType = fs.ReadByte();
+                int length = fs.ReadByte();
 
                 // Data packet.  Extract the first 5 bytes after the length which indicate the data type,
                 // subtype and cluster number.  Just read these and ignore.
 
-                byte[] data = new byte[classType - 5];
+                byte[] data = new byte[length - 5];
 
                 // These five header bytes are counted in the length byte, so the payload is length
                 // - 5 bytes, e.g. a length of 25 leaves 20 name bytes. A length under 5 makes a
@@ -93,7 +93,7 @@ namespace TPMSupport
 
                 // read the remaining bytes of the packet
 
-                fs.Read(data, 0, classType - 5);
+                fs.Read(data, 0, length - 5);
 
                 // Convert the bytes to string - last element contains the ERS/ENR/protocol name
 

@@ -150,8 +150,7 @@ namespace TrignoTesterCommon
         public int CreateTestRecord()
         {
             TrignoTestResultsDataSetTableAdapters.BagnoliTestResultsTableAdapter testResultRecord = new TrignoTestResultsDataSetTableAdapters.BagnoliTestResultsTableAdapter();
-            int testResults = decimal.ToInt32((decimal)testResultRecord.InsertAndReturnID(DateTime.Now, dutSerial, fixtureID, testUser, dutModel, dutPowerSource, iniFileID));
-            return testResults;
+            return decimal.ToInt32((decimal)testResultRecord.InsertAndReturnID(DateTime.Now, dutSerial, fixtureID, testUser, dutModel, dutPowerSource, iniFileID));
         }
 
         /// <summary>
@@ -248,64 +247,64 @@ namespace TrignoTesterCommon
                 }
             }
 
-        // Each channel's sweep has its own try block, so a channel whose sweep arrays are missing
-        // or shorter than its frequencies loses only its own remaining points. Points written
-        // before that stay in the table, and a failed insert reaches the caller.
-        TrignoTestResultsDataSetTableAdapters.BagnoliTestEmgGainSweepTableAdapter emgGainSweep = new TrignoTestResultsDataSetTableAdapters.BagnoliTestEmgGainSweepTableAdapter();
+            // Each channel's sweep has its own try block, so a channel whose sweep arrays are missing
+            // or shorter than its frequencies loses only its own remaining points. Points written
+            // before that stay in the table, and a failed insert reaches the caller.
+            TrignoTestResultsDataSetTableAdapters.BagnoliTestEmgGainSweepTableAdapter emgGainSweep = new TrignoTestResultsDataSetTableAdapters.BagnoliTestEmgGainSweepTableAdapter();
 
-        for (int i = 0; i < m_numChannels; i++)
-        {
-            if (chanResults[i].chanNum != 0)
+            for (int i = 0; i < m_numChannels; i++)
             {
-                try
+                if (chanResults[i].chanNum != 0)
                 {
-                    // filterInputFs and filterGain are read in step by index, so filterGain must
-                    // be at least as long as filterInputFs.
-                    for (int j = 0; j < chanResults[i].gainResults.filterInputFs.Length; j++)
+                    try
                     {
-                        emgGainSweep.Insert(testResultsID,
-                            chanResults[i].chanNum,
-                            chanResults[i].gainResults.filterInputFs[j],
-                            chanResults[i].gainResults.filterGain[j]);
+                        // filterInputFs and filterGain are read in step by index, so filterGain must
+                        // be at least as long as filterInputFs.
+                        for (int j = 0; j < chanResults[i].gainResults.filterInputFs.Length; j++)
+                        {
+                            emgGainSweep.Insert(testResultsID,
+                                chanResults[i].chanNum,
+                                chanResults[i].gainResults.filterInputFs[j],
+                                chanResults[i].gainResults.filterGain[j]);
+                        }
+                    }
+                    catch (NullReferenceException e)
+                    {
+
+                    }
+                    catch (IndexOutOfRangeException e)
+                    {
+
                     }
                 }
-                catch (NullReferenceException e)
-                {
-
-                }
-                catch (IndexOutOfRangeException e)
-                {
-
-                }
             }
-        }
 
-        // The line error sweep is kept the same way, one channel at a time.
-        TrignoTestResultsDataSetTableAdapters.BagnoliTestLineErrorSweepTableAdapter lineError60Sweep = new TrignoTestResultsDataSetTableAdapters.BagnoliTestLineErrorSweepTableAdapter();
-        for (int i = 0; i < m_numChannels; i++)
-        {
-            if (chanResults[i].chanNum != 0)
+            // The line error sweep is kept the same way, one channel at a time.
+            TrignoTestResultsDataSetTableAdapters.BagnoliTestLineErrorSweepTableAdapter lineError60Sweep = new TrignoTestResultsDataSetTableAdapters.BagnoliTestLineErrorSweepTableAdapter();
+            for (int i = 0; i < m_numChannels; i++)
             {
-                try
+                if (chanResults[i].chanNum != 0)
                 {
-                    for (int j = 0; j < chanResults[i].lineErrorResults.inputFs.Length; j++)
+                    try
                     {
-                        lineError60Sweep.Insert(testResultsID,
-                            chanResults[i].chanNum,
-                            chanResults[i].lineErrorResults.inputFs[j],
-                            chanResults[i].lineErrorResults.lineErrorFlagFsSweep[j]);
+                        for (int j = 0; j < chanResults[i].lineErrorResults.inputFs.Length; j++)
+                        {
+                            lineError60Sweep.Insert(testResultsID,
+                                chanResults[i].chanNum,
+                                chanResults[i].lineErrorResults.inputFs[j],
+                                chanResults[i].lineErrorResults.lineErrorFlagFsSweep[j]);
+                        }
+                    }
+                    catch (NullReferenceException e)
+                    {
+
+                    }
+                    catch (IndexOutOfRangeException e)
+                    {
+
                     }
                 }
-                catch (NullReferenceException e)
-                {
-
-                }
-                catch (IndexOutOfRangeException e)
-                {
-
-                }
             }
-        }
 
 
 

@@ -58,8 +58,7 @@ namespace TrignoTesterCommon
             var client = new SmartSensorWebServiceSoapClient();
             
             //find the unique or existing record
-            long existID = client.InsertOnlyUniqueAndReturnIDSmartSensors(localHash, localIniString);
-            return existID;
+            return client.InsertOnlyUniqueAndReturnIDSmartSensors(localHash, localIniString);
         }
 
 

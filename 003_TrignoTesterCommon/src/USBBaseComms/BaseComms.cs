@@ -114,11 +114,9 @@ System.Diagnostics.Trace.WriteLine("Failed to apply settings to base!");
         public bool EraseFlash()
         {
             int nr, type;
-            bool b;
             byte[] buf = new byte[1];
 
-            b = SendCommandWithReply(0x54, 0, buf, out nr);
-            if (!b) return false;
+            if (!SendCommandWithReply(0x54, 0, buf, out nr)) return false;
 
             SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_SetTimeouts(2500, 2500);
             if (!ReadFrame(out type, out nr, buf))
@@ -796,16 +794,15 @@ System.Diagnostics.Trace.WriteLine("...success!");
             }
 
             // Apply settings
-            int bytesWritten;
             if (!SendCommandWithReply(0xB8, 2, new byte[2] { reg2, reg1 }
-                                    , out bytesWritten))
+                                    , out nr))
             {
                 MessageBox.Show("Failed to apply settings to base!");
                 return false;
             }
 
             // Verify
-            if (!SendCommandWithReply(0xCE, 0, buf, out bytesWritten))
+            if (!SendCommandWithReply(0xCE, 0, buf, out nr))
             {
                 MessageBox.Show("Could not acquire base status.");
                 return false;
@@ -857,16 +854,15 @@ System.Diagnostics.Trace.WriteLine("...success!");
             }
 
             // Apply settings
-            int bytesWritten;
             if (!SendCommandWithReply(0xB8, 2, new byte[2] { reg2, reg1 }
-                                    , out bytesWritten))
+                                    , out nr))
             {
                 MessageBox.Show("Failed to apply settings to base!");
                 return false;
             }
 
             // Verify
-            if (!SendCommandWithReply(0xCE, 0, buf, out bytesWritten))
+            if (!SendCommandWithReply(0xCE, 0, buf, out nr))
             {
                 MessageBox.Show("Could not acquire base status.");
                 return false;
@@ -943,16 +939,15 @@ System.Diagnostics.Trace.WriteLine("...success!");
             else reg2 &= 0xFD;
 
             // Apply settings
-            int bytesWritten;
             if (!SendCommandWithReply(0xB8, 2, new byte[2] { reg2, reg1 }
-                                    , out bytesWritten, true))
+                                    , out nr, true))
             {
                 MessageBox.Show("Failed to apply settings to base!");
                 return false;
             }
 
             // Verify
-            if (!SendCommandWithReply(0xCE, 0, buf, out bytesWritten, true))
+            if (!SendCommandWithReply(0xCE, 0, buf, out nr, true))
             {
                 MessageBox.Show("Could not acquire base status.");
                 return false;
