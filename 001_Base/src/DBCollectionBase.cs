@@ -132,7 +132,7 @@ namespace Base
 
                 lock (this.collectionSync)
                 {
-                    enumer = (System.Collections.Generic.IEnumerator<T>)this.GetEnumerator();
+                    enumer = this.GetEnumerator();
 
                     // Each read re-runs the full table query and steps idx + 1 times, so this[2]
                     // calls MoveNext three times. Rows come back in whatever order the SELECT

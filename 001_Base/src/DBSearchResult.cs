@@ -60,10 +60,10 @@ namespace Base
                 return false;
             else
             {
-                DBSearchResult oldResult = (DBSearchResult)obj;
-                if (!mKey.Equals(oldResult.mKey))
+                DBSearchResult other = (DBSearchResult)obj;
+                if (!mKey.Equals(other.mKey))
                     return false;
-                else if (!mTable.Equals(oldResult.mTable))
+                else if (!mTable.Equals(other.mTable))
                     return false;
                 else
                     return true;

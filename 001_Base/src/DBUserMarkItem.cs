@@ -198,7 +198,7 @@ namespace Base
                     // This must run on the same connection, directly after the INSERT, to return
                     // the new row's ID. It comes back as a decimal, hence the conversion to long.
                     cmd = new SqlCeCommand(@"SELECT @@IDENTITY", cn);
-                    mKey = (long)decimal.ToInt64((decimal)cmd.ExecuteScalar());
+                    mKey = decimal.ToInt64((decimal)cmd.ExecuteScalar());
                 }
 
                 // Both dates are set by GETDATE() in the database, so they are read back to keep

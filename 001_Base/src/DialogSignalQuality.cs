@@ -82,7 +82,7 @@ namespace Base {
                 // ends.
                 labelInsufficientData.Visible = false;
                 var percentComplete = mSqProcessor.PercentHistoryComplete(SelectedChannel);
-                if ((int)percentComplete == (int)SignalQualityProcessing.PercentHistoryCompleteResults.pct_wait_for_sensor)
+                if (percentComplete == (int)SignalQualityProcessing.PercentHistoryCompleteResults.pct_wait_for_sensor)
                 {
                     labelInsufficientData.Text = Environment.NewLine + Environment.NewLine + "Relax muscle to update baseline estimate";
                     labelInsufficientData.Visible = true;

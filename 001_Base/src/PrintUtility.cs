@@ -180,7 +180,7 @@ namespace Base
 
 			// Centres the icon in a square of side height; the title then starts at Left+height.
 			// With height 30 and a 16-pixel icon the offset is 7.
-			int iconSidePadding = (int)((height - Icon.Height) / 2);
+			int iconSidePadding = (height - Icon.Height) / 2;
 
 			// Rows print in order, so an unprinted first item means the section starts on this
 			// page; otherwise it carries on from an earlier one.

@@ -25,12 +25,10 @@ namespace Base
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			Graphics g = e.Graphics;
-			Rectangle cr = e.ClipRectangle;
 			// Paints the whole control area, not just the clip rectangle.
 			Rectangle r = new Rectangle(new Point(0, 0), Size);
 			ButtonState state = ButtonState.Flat;
 			Rectangle screenRect = RectangleToScreen(ClientRectangle);
-			bool bp = (Control.MouseButtons & System.Windows.Forms.MouseButtons.Left) != System.Windows.Forms.MouseButtons.Left;
 			// Hover is tested against the global cursor position at paint time. The shade only
 			// changes when something triggers a repaint.
 			bool MouseInside = screenRect.Contains(System.Windows.Forms.Cursor.Position);

@@ -267,7 +267,7 @@ namespace Base
 						// Construct a message box!
 						System.Windows.Forms.MessageBoxButtons MsgBoxButtons = System.Windows.Forms.MessageBoxButtons.OK;
 						// Only an OK button, so this case always returns true.
-						System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(MyParent, inMessage, inCaption, MsgBoxButtons);
+						System.Windows.Forms.MessageBox.Show(MyParent, inMessage, inCaption, MsgBoxButtons);
 						break;
 					}
 

@@ -425,9 +425,9 @@ namespace Utilities
 			mInt = inInitialSampleNumber;
 		}
 
-		public SampleTime (SampleTime inSsampleTime)
+		public SampleTime (SampleTime inSampleTime)
 		{
-			mInt = inSsampleTime.mInt;
+			mInt = inSampleTime.mInt;
 		}
 
 		public SampleTime (double inSampleTime)
@@ -437,16 +437,14 @@ namespace Utilities
 
 		public SampleTime (TimeImagerInfo inTimeImagerInfo)
 		{
-			System.DateTime dateTime = new DateTime(inTimeImagerInfo.InitialTime.Ticks);
 			// Ticks / 1e7 gives seconds since tick zero. For example, 100,000,000 ticks is 10 s,
 			// which at 1000 Hz gives sample 10000.
-			double  seconds = (double)inTimeImagerInfo.InitialTime.Ticks / 10000000.0;
+			double  seconds = inTimeImagerInfo.InitialTime.Ticks / 10000000.0;
 			mInt = Utilities.RoundL (seconds * inTimeImagerInfo.SampleRate);
 		}
 
 		public SampleTime (TimeImagerInfo inTimeImagerInfo, double inSeconds)
 		{
-			System.DateTime dateTime = new DateTime(inTimeImagerInfo.InitialTime.Ticks);
 			mInt = Utilities.RoundL(inSeconds * inTimeImagerInfo.SampleRate);
 		}
 
@@ -470,12 +468,12 @@ namespace Utilities
 
 		public static implicit operator long (SampleTime inSampleTime) 
 		{
-			return (long) inSampleTime.mInt;
+			return inSampleTime.mInt;
 		}
 
 		public static implicit operator double (SampleTime inSampleTime) 
 		{
-			return (double) inSampleTime.mInt;
+			return inSampleTime.mInt;
 		}
 
 
@@ -618,9 +616,7 @@ namespace Utilities
 		//
 		public double ToSeconds (TimeImagerInfo inTII)
 		{
-			double seconds = 0.0;
-				seconds = (double)mInt / inTII.SampleRate;
-			return seconds;
+			return mInt / inTII.SampleRate;
 		}
 
 		public double ToMilliseconds (TimeImagerInfo inTII)
@@ -631,7 +627,7 @@ namespace Utilities
 		public DateTime ToDateTime (TimeImagerInfo inTII)
 		{
 			DateTime dateTime = new DateTime (inTII.InitialTime.Ticks);
-			double secondsAddToTime = (double)mInt / inTII.SampleRate;
+			double secondsAddToTime = mInt / inTII.SampleRate;
 			// The tick offset is truncated toward zero. For example, sample 1500 at 1000 Hz is 1.5
 			// s, which adds 15,000,000 ticks.
 			long ticksAdded = (long)(secondsAddToTime * TimeSpan.TicksPerSecond);
