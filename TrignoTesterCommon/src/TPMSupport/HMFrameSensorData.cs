@@ -40,7 +40,7 @@ namespace TPMSupport
                 byte reportType = report.GetReportType();
                 switch (reportType)
                 {
-                    case 0x01:
+                    case HMReportSensorData.StartOfFrameReport:
                         report.ParseStartofFrame(out frameBytes);
                         return true;
 
@@ -74,8 +74,8 @@ namespace TPMSupport
             {
                 // Skips each report's 4-byte header and clips the copy to the space left. For
                 // example, frameBytes 100 with 64-byte reports copies 60 bytes, then 40.
-                int numBytesCopy = Math.Min(reportData.Data.Length - 4, frameBytes - frameCurrentByte);
-                Array.Copy(reportData.Data, 4, frameData, frameCurrentByte, numBytesCopy);
+                int numBytesCopy = Math.Min(reportData.Data.Length - HMReportSensorData.HeaderLength, frameBytes - frameCurrentByte);
+                Array.Copy(reportData.Data, HMReportSensorData.HeaderLength, frameData, frameCurrentByte, numBytesCopy);
                 frameCurrentByte += numBytesCopy;
             }
 

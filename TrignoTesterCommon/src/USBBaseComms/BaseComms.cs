@@ -143,7 +143,7 @@ System.Diagnostics.Trace.WriteLine("Failed to apply settings to base!");
             if (SLUSBXpressDLL.Status == (int)SI_RETURN.SUCCESS)
                 for (int i = 0; i < n; i++)
                 {
-                    SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_GetProductString(i, s, 0);
+                    SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_GetProductString(i, s, (int)SLUSBXpressDLL.SI_RETURN.SI_RETURN_SERIAL_NUMBER);
                     string ss = s.ToString(0, 5);
                     if (ss == "base_")
                     {
@@ -181,7 +181,7 @@ System.Diagnostics.Trace.WriteLine("Failed to apply settings to base!");
             if(SLUSBXpressDLL.Status == (int)SI_RETURN.SUCCESS)
                 for(int i=0;i<n;i++)
                 {
-                    SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_GetProductString(i, s, 0);
+                    SLUSBXpressDLL.Status = SLUSBXpressDLL.SI_GetProductString(i, s, (int)SLUSBXpressDLL.SI_RETURN.SI_RETURN_SERIAL_NUMBER);
                     string ss = s.ToString(0, 5);
                     if( ss == "base_")
                     {
